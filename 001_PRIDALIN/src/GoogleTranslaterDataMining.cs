@@ -1,0 +1,104 @@
+using UnityEngine;
+using System.IO;
+
+/// <summary>
+/// Editor-only. Fetches seven translations for each line of sourceOfAllData and writes them to one
+/// text file named after that line.
+/// </summary>
+public class GoogleTranslaterDataMining : MonoBehaviour {
+
+	public TextAsset sourceOfAllData;
+	private string start = "<div dir=\"ltr\" class=\"t0\">";
+	private string start2 = "<div dir=\"rtl\" class=\"t0\">";
+	private string dataSource = "Hello World";
+
+	private void Start()
+	{
+		if (!Application.isEditor)
+			return;
+
+		string[] localizationTags = sourceOfAllData.text.Split('\n');
+
+		for (int i = 0; i < localizationTags.Length; i++) {
+			dataSource = localizationTags[i];
+
+			// Skips empty lines and one-character lines, such as a lone '\r' from a CRLF file.
+			if (dataSource.Length <= 1)
+				continue;
+
+			// This order sets the line order of each output file: line 1 is es, line 7 is ru.
+			string[] inputLanguages = new string[7] {"es","ar","zh-CN","zh-TW","fr","ja","ru"};
+			string[] translations = new string[inputLanguages.Length];
+
+			for (int t = 0; t < inputLanguages.Length; t++) {
+				string url = "http://translate.google.co.in/m?hl=en&sl=auto&tl=" + inputLanguages[t] + "&ie=UTF-8&prev=_m&q=" + dataSource.Replace(" ", "+");
+				WWW www = new WWW (url);
+				
+				while (!www.isDone);
+				
+				string str = ExtractTranslatedData(www.text);
+
+				if (t == 8){
+					int index = 0;
+					string chineseString = "";
+					while (index < str.Length) {
+						char num1 = str[index+2];
+						char num2 = str[index+3];
+						char num3 = str[index+4];
+						char num4 = str[index+5];
+						index += 7;
+						int total = (int.Parse(num1.ToString()) * 1000) + (int.Parse(num2.ToString()) * 100) + (int.Parse(num3.ToString()) * 10) + (int.Parse(num4.ToString()));
+						
+						chineseString = chineseString + ((char)total).ToString();
+					}
+					
+					str = chineseString;
+				}
+				
+				str = this.ConvertSpecialCharcters(str);
+				
+				translations[t] = str;
+			}
+
+			if(!Directory.Exists(@"TranslationText"))
+        		Directory.CreateDirectory(@"TranslationText");
+
+			string path = @"Assets/Resources/PRIDALIN/PRIDALINLocalization/";
+			path += dataSource + ".txt";
+
+			File.WriteAllLines(path, translations);
+		}
+	}
+
+	private string ConvertSpecialCharcters(string data)
+	{
+		// Turns numeric entities &#1; to &#19999; into characters, e.g. "&#39;" becomes "'".
+		for (int i = 1; i < 20000; i++) {
+			data = data.Replace("&#" + i + ";", ((char)i).ToString());
+		}
+
+		return data;
+	}
+
+	private string ExtractTranslatedData(string webData)
+	{
+		// Both markers have the same length, so start.Length skips either one.
+		int startIndex = webData.IndexOf(start);
+		
+		if (startIndex == -1)
+			startIndex = webData.IndexOf(start2);
+
+		string substring = webData.Substring(startIndex + start.Length);
+		string data = "";
+			        
+		int i = 0;
+			
+		// Copies up to the first '<'. At least one character is always taken.
+		do{
+			data += substring[i].ToString();
+			i++;
+		}while(substring[i] != '<');
+
+		return data;
+	}
+}

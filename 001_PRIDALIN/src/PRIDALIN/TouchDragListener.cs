@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace PRIDALIN
+{
+/// <summary>
+/// Empty component with no members.
+/// </summary>
+public class TouchDragListener:MonoBehaviour
+{
+
+
+}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class BulletShellPoolManager : MonoBehaviour {
+	public GameObject[] ParticleArray;
+	public Vector3 OffSet;
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {	
+	}
+	public void ActivateBulletShellFromPool(Vector3 SpawnPosition){
+	}
+}
