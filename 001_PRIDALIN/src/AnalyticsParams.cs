@@ -9,6 +9,16 @@ public class GAEvent
     private int    _opt_value;
     private bool   _opt_noninteraction;
 
+    public GAEvent(GALevel level, string category, string action, string label, int value, bool nonInteraction)
+    {
+        _level = level;
+        _category = category;
+        _action = action;
+        _opt_label = label;
+        _opt_value = value;
+        _opt_noninteraction = nonInteraction;
+    }
+
     public GALevel Level
     {
         get{return _level;}
@@ -100,6 +110,14 @@ public class GAPurchaseItem
     private decimal _price;
     private int _quantity;
 
+    public GAPurchaseItem(string sku, string productName, string category, decimal price, int quantity)
+    {
+        _sku = sku;
+        _productName = productName;
+        _category = category;
+        _price = price;
+        _quantity = quantity;
+    }
 
     public Hashtable ToParamHashtable()
     {
@@ -127,6 +145,16 @@ public class GAUserTimer
     private string _label;
     private long _startTime;
     private long _stopTime;
+
+    public GAUserTimer(GALevel level, string category, string variable, string label, long startTime, long stopTime)
+    {
+        _level = level;
+        _category = category;
+        _variable = variable;
+        _label = label;
+        _startTime = startTime;
+        _stopTime = stopTime;
+    }
 
     public GALevel Level
     {

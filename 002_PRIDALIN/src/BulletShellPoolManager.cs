@@ -11,5 +11,13 @@ public class BulletShellPoolManager : MonoBehaviour {
 	void Update () {	
 	}
 	public void ActivateBulletShellFromPool(Vector3 SpawnPosition){
+		for (int i = 0; i < ParticleArray.Length; i++) {
+			if (!ParticleArray [i].activeSelf) {
+				ParticleArray [i].transform.localPosition = SpawnPosition + OffSet;
+				ParticleArray [i].SetActive (true);
+				ParticleArray [i].SendMessage ("ShowBulletShell");
+				break;
+			}
+		}
 	}
 }

@@ -4,14 +4,14 @@ using UnityEngine;
 /// Moves this object along the joystick direction at 10 units per second.
 /// </summary>
 public class DemoJoyStick : MonoBehaviour {
-	public CustomJoyStick joystick1;
+	public MobileJoystick joystick1;
 
 	void Start () {
 	
 	}
 
 	void Update () {
-		var delta = joystick1.JoyStickDeltaMovement;
+		var delta = joystick1.position;
 		print(delta);
 		// Zero input keeps the current facing, since a normalized zero vector would clear forward.
 		if(delta!=Vector2.zero){

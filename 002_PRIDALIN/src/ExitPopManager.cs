@@ -67,4 +67,8 @@ public class ExitPopManager : MonoBehaviour
 	{
 		Invoke ("SetSplashScreen", 0.3f);
 	}
+	void SetSplashScreen()
+	{
+		AndroidHardwareBack.CurrentGameStatus = "SplashScreen";
+	}
 }

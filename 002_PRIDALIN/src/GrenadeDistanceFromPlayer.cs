@@ -43,6 +43,7 @@ public class GrenadeDistanceFromPlayer : MonoBehaviour
 		this.gameObject.GetComponent<Renderer>().enabled = false;
 		IsSendOnce = false;
 		Invoke("StartToCalculateDistanceFromPlayer",0);
+		Invoke("DisableGrenadeOnFinish",2f);
 	}
 	void StartToCalculateDistanceFromPlayer ()
 	{

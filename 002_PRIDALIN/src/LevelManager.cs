@@ -25,13 +25,13 @@ public class LevelManager : MonoBehaviour {
   public GameObject PauseButton;
 
   public CoinManager CM;
-  public GameController GC;
+  public GameControllerX GC;
   public GameObject GameCompletedScreen;
   public GameObject GameCompletedScreenInitial;
   public GameObject GameCompletedScreenTarget;
   public GameObject GameCompletedScreenBG;
   public PRIDALINAnimationCurve GameCompletedCurve;
-  public CustomJoyStick CJS;
+  public MobileJoystick CJS;
   public bool IsLevelCompleted2;
   public int TestLevel2 = 25;
 
@@ -195,6 +195,7 @@ public class LevelManager : MonoBehaviour {
   }
 
   void SetLevelNoToPlayAreaAndUpgradeScreen() {
+    LevelNoPlayArea.text = CM.LevelNoUpgrade.text = Mathf.Min(CurrentLevelNo, 25).ToString();
   }
 
   void Update () {

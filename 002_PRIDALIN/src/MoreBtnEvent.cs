@@ -10,6 +10,7 @@ using PRIDALIN.Promotion;
 		{
             if (InputX.enabled)
 			{
+				PRIDALINStartAlert.Instance.Show(PRIDALINStartAlert.Instance.alertdata);
 			}
 		}
 

@@ -162,8 +162,9 @@ public class PRIDALINAdsScreen : MonoBehaviour
 	void Update()
 	{
 		// Handling Button Clicks -----------------------------
+		// Read from Input itself: ShowDialog turns InputX off for everything but this dialog.
 
-		if(PRIDALIN.InputX.GetMouseButtonUp(0))
+		if(Input.GetMouseButtonUp(0))
 		{
 			Debug.Log("Button Down");
 			
@@ -199,7 +200,7 @@ public class PRIDALINAdsScreen : MonoBehaviour
 		   }
 		} 
 	
-		else if(PRIDALIN.InputX.GetMouseButtonDown(0))
+		else if(Input.GetMouseButtonDown(0))
 		{
 			
 			Vector3 S = PRIDALIN.InputX.mousePosition;

@@ -37,6 +37,7 @@ public SoundManager SM;
 	
 	public void ShootThePlayer()
 	{
+		ResumePendingWalkAnimation();
 		// Fires only when the zombie is moving, on the ground, not frozen, the game is not paused
 		// and the player is alive.
 		if(!ZC.IsFreezed && !UIController.IsGamePaused && PC.IsPlayerAlive && ZC.Speed>0)
@@ -72,7 +73,6 @@ public SoundManager SM;
 	}
 		// Runs on every call, fired or not, so the 5–10 s shooting loop never stops.
 		RandomFireTime=Random.Range(5f,10f);
-		ResumePendingWalkAnimation();
 		Invoke("ShootThePlayer",RandomFireTime);
 	}
 	

@@ -50,7 +50,7 @@ public class UIController : MonoBehaviour {
 	public Transform RectAdsQuad;
 	
 	[HideInInspector]
-	public GameController GC;
+	public GameControllerX GC;
 
 	[HideInInspector]
 	public LevelManager LM;
@@ -66,7 +66,7 @@ public class UIController : MonoBehaviour {
 	public static string InputCommand = null;
 
 	[HideInInspector]
-	public CustomJoyStick CJS;
+	public MobileJoystick CJS;
 	
 	public GameObject ZombieParent;
 	
@@ -82,10 +82,14 @@ public class UIController : MonoBehaviour {
 	
 	void OnEnable ()
 	{
+		PRIDALIN.PRIDALINBugReporter.Instance.onPridalinBugReportedOpen += onPridalinBugReportedOpen;
+		PRIDALIN.PRIDALINBugReporter.Instance.onPridalinBugReportedClosed += onPridalinBugReportedClosed;
 	}
 
 	void OnDisable ()
 	{
+		PRIDALIN.PRIDALINBugReporter.Instance.onPridalinBugReportedOpen -= onPridalinBugReportedOpen;
+		PRIDALIN.PRIDALINBugReporter.Instance.onPridalinBugReportedClosed -= onPridalinBugReportedClosed;
 	}
 
 	void onPridalinBugReportedOpen ()
@@ -210,6 +214,7 @@ public class UIController : MonoBehaviour {
 							PC.Firing();
 							Launcher[0].IncrementFireCounter();
 							Launcher[1].IncrementFireCounter();
+							SM.PlayPlayerShootingSound();
 							PAM.PlayAttackAnimationByDoAnimate();
 							
 							HittedObj.SendMessage( "ButtonClickEffect" );
@@ -220,7 +225,6 @@ public class UIController : MonoBehaviour {
 							{
 								IsReloading = true;
 								WC.ShowReloading();
-								SM.PlayPlayerShootingSound();
 								Invoke( "OnReloadComplete", ReloadTimeUpgrade );
 							}
 						}

@@ -26,7 +26,7 @@ public class UpgradeInPlayArea : MonoBehaviour
 
 	public WeaponController WC;
 
- public CustomJoyStick CJS;
+ public MobileJoystick CJS;
 
 	private float DelayOfEachShot=0.05f;
 

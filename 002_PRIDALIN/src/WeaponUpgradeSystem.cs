@@ -15,6 +15,7 @@ public ShopingCenter SC;
 	// Use this for initialization
 	void Start () {
 	
+		PRIDALINAdManager.LoadGoogleInterstisialDelay ();
 		// Invoke looks methods up by name string, so renaming ShowFullScreenAds, GoToSplashScreen,
 		// LetTheGameBegin, EnableInput or ResetYesNo breaks these delayed calls without a compile
 		// error.
@@ -43,7 +44,7 @@ public ShopingCenter SC;
 
 	void ShowFullScreenAds()
 	{
-		PRIDALINAdmanager.Instance.ShowInterstitial ();
+		PRIDALINAdManager.ShowGoogleLoadGoogleInterstisial ();
 	}
 
 	void Action_Button_BackFromShop()

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-namespace PRIDALIN
+namespace PRIDALIN.Ads
 {
     public class PRIDALINAdManager : MonoBehaviour
     {
@@ -112,6 +112,7 @@ namespace PRIDALIN
                 return;
             }
             PRIDALINAndroidNativeBridge.Instance.ShowInterstitial();
+            PRIDALINAndroidNativeBridge.Instance.LoadInterstitial();
         }
         //Internal check to see if the ad is visible
         public static bool isVisible

@@ -113,8 +113,7 @@ namespace PRIDALIN.Promotion
             if (CanInteract)
             {
                 PRIDALINPromotion.Instance.DisablePromotionInteraction();
-                PRIDALINAdmanager.Instance.ShowAds(true);
-                PRIDALINAdmanager.Instance.ShowBannerAd();
+                PRIDALINAdManager.ShowAds(true);
                 StartCoroutine(AnimateToHide());
             }
         }
@@ -221,14 +220,13 @@ namespace PRIDALIN.Promotion
                     SplashScreenManager.Instance.ColliderMain.SetActive(true);
                     StartCoroutine(AnimateToShow());
                 }
-                PRIDALINAdmanager.Instance.ShowAds(false);
+                PRIDALINAdManager.ShowAds(false);
 
             }
             catch (Exception e)
             {
                 Debug.Log(e.Message + "," + e.StackTrace);
-                PRIDALINAdmanager.Instance.ShowAds(true);
-                PRIDALINAdmanager.Instance.ShowBannerAd();
+                PRIDALINAdManager.ShowAds(true);
             }
         }
 
