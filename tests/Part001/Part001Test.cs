@@ -5,40 +5,10 @@ using System.Reflection;
 using PRIDALIN;
 using UnityEngine;
 
-/// <summary>
-/// Part 001's static state that lives as long as the program in Unity (the pooled tweens, the
-/// loaded translations, the input switch) is set back here, since the engine's Reset ends the objects.
-/// </summary>
+/// <summary>Helpers shared by part 001's tests.</summary>
 public abstract class Part001Test : EngineTest {
 
     protected static readonly string TestResources = Path.Combine(Root, "tests", "Part001", "Resources");
-
-    protected Part001Test() {
-        ResetToolkitStatics();
-    }
-
-    public override void Dispose() {
-        base.Dispose();
-        ResetToolkitStatics();
-    }
-
-    static void ResetToolkitStatics() {
-        InputX.enabled = true;
-        SetStatic(typeof(Animation2D), "tweenControllerPoolInitiated", false);
-        foreach (string list in new[] { "pool", "activeAnimationsTweens", "predefinedCurves" }) {
-            object held = GetStatic(typeof(Animation2D), list);
-            if (held is IList) ((IList)held).Clear(); else ((IDictionary)held).Clear();
-        }
-        SetStatic(typeof(PRIDALINLocalizationController), "_DataCached", false);
-    }
-
-    protected static object GetStatic(Type t, string field) {
-        return t.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-    }
-
-    protected static void SetStatic(Type t, string field, object value) {
-        t.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-    }
 
     /// <summary>An orthographic camera tagged MainCamera at z -10, size 5 (1280x720: 72 px a unit).</summary>
     protected static Camera MakeCamera() {

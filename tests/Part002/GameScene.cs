@@ -52,13 +52,6 @@ public abstract class GameScene : EngineTest {
     readonly List<Component> made = new List<Component>();
 
     protected GameScene() {
-        InputX.enabled = true;
-        FieldInfo started = typeof(Animation2D).GetField("tweenControllerPoolInitiated", BindingFlags.NonPublic | BindingFlags.Static);
-        started.SetValue(null, false);
-        foreach (string list in new[] { "pool", "activeAnimationsTweens", "predefinedCurves" }) {
-            object held = typeof(Animation2D).GetField(list, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            if (held is System.Collections.IList l) l.Clear(); else ((System.Collections.IDictionary)held).Clear();
-        }
         foreach (FieldInfo f in typeof(WeaponUpgradeProperty).GetFields(BindingFlags.Public | BindingFlags.Static)) {
             f.SetValue(null, 0);
         }
