@@ -27,7 +27,7 @@ public static class Host {
         while (!Directory.Exists(Path.Combine(root, "001_PRIDALIN"))) {
             root = Path.GetDirectoryName(root);
         }
-        EngineHost.SetResourceFolders(Path.Combine(root, "001_PRIDALIN", "Resources"), Path.Combine(root, "002_PRIDALIN", "Resources"));
+        EngineHost.SetResourceFolders(Path.Combine(root, "001_PRIDALIN", "Resources"));
         Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefsFile)));
         prefsPath = prefsFile;
         EngineHost.SetPrefsFile(prefsFile);

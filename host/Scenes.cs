@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using PRIDALIN;
 using PRIDALIN.Ads;
 using PRIDALIN.Promotion;
@@ -98,6 +99,10 @@ public static class Scenes {
         return Resources.Load<Texture>("Textures/" + name);
     }
 
+    static AudioClip Clip(string name) {
+        return Resources.Load<AudioClip>("Sounds/" + name);
+    }
+
     static Camera MainCamera() {
         GameObject g = Top("Main Camera");
         g.tag = "MainCamera";
@@ -107,15 +112,24 @@ public static class Scenes {
         return cam;
     }
 
+    /// <summary>A short effect: half a second of emission, each particle living half a second.</summary>
     static ParticleSystem Particles(GameObject g) {
-        return Add<ParticleSystem>(g);
+        ParticleSystem ps = Add<ParticleSystem>(g);
+        ps.duration = ps.startLifetime = 0.5f;
+        return ps;
     }
 
     static SoundManager Sound() {
         GameObject g = Top("SoundManager");
         Add<AudioSource>(g);
         SoundManager sm = Add<SoundManager>(g);
-        sm.ASArray = new AudioClip[3];
+        // Each sound field holds the clip of its name; PlayRIPSound plays the third tune.
+        foreach (FieldInfo f in typeof(SoundManager).GetFields()) {
+            if (f.FieldType == typeof(AudioClip)) {
+                f.SetValue(sm, Clip(f.Name));
+            }
+        }
+        sm.ASArray = new AudioClip[] { Clip("Menu"), Clip("Game"), Clip("RIP") };
         sm.SoundButtonTexture = new Texture[] { Tex("SoundOff"), Tex("SoundOn") };
         return sm;
     }
@@ -437,6 +451,8 @@ public static class Scenes {
         // The ground: the player, the zombies and the powers stand at local y 0, behind the controls.
         GameObject ground = Obj("Ground", area, 0, -2.5f, 5);
         GameObject playerGo = Obj("Player", ground, 0, 0);
+        // The player starts facing right.
+        playerGo.transform.localScale = new Vector3(-1, 1, 1);
         PlayerController pc = Add<PlayerController>(playerGo);
         pc.Body = Quad("Body", playerGo, 0, 0.8f).transform;
         pc.HealthBar = Quad("HealthBar", playerGo, 0, 2).transform;
@@ -532,7 +548,6 @@ public static class Scenes {
         wc.GLPM = glpm;
         wc.RLPM = rlpm;
         wc.ReloadingObject = reloading;
-        wc.ReloadCurve = Curve();
         pam.Weapon = gun.transform;
         pam.RecoilCurve = Curve();
 

@@ -25,7 +25,7 @@ public abstract class EngineTest : IDisposable {
     protected EngineTest() {
         EngineHost.Reset();
         ResetToolkitStatics();
-        EngineHost.SetResourceFolders(Path.Combine(Root, "001_PRIDALIN", "Resources"), Path.Combine(Root, "002_PRIDALIN", "Resources"));
+        EngineHost.SetResourceFolders(Path.Combine(Root, "001_PRIDALIN", "Resources"));
     }
 
     public virtual void Dispose() {

@@ -41,6 +41,7 @@ public class AndroidHardwareBack : MonoBehaviour
                 || (CurrentGameStatus == "PhotoSelection")
                 )
             {
+                EPM.PopUpExit();
             }
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PRIDALIN;
 
 /// <summary>
 /// The gun's upgrade values in play (set by UpgradeInPlayArea) and its reloading look.
@@ -9,9 +8,6 @@ public class WeaponController : MonoBehaviour {
     public GrenadeLauncherPoolManager GLPM;
     public RocketLauncherPoolManager RLPM;
     public GameObject ReloadingObject;
-    /// <summary>Optional bar that fills along x over the reload time.</summary>
-    public Transform ReloadBar;
-    public PRIDALINAnimationCurve ReloadCurve;
 
     /// <summary>Each level lengthens the shot's reach (PlayerController.Firing).</summary>
     public int AccuracyLevel;
@@ -30,10 +26,6 @@ public class WeaponController : MonoBehaviour {
         ReloadingObject.SetActive(true);
         GLPM.ResetGrenateOnReload();
         RLPM.ResetRocketLauncherOnReload();
-        if (ReloadBar) {
-            ReloadBar.localScale = new Vector3(0, ReloadBar.localScale.y, ReloadBar.localScale.z);
-            Animation2D.DoAnimate(ReloadBar, new Vector3(1, ReloadBar.localScale.y, ReloadBar.localScale.z), Animation2D.AnimationMode.LocalScale, false, 0f, ReloadCurve, AnimationLenghtUpgrade, new Vector3(1, 0, 0));
-        }
     }
 
     public void HideReloading() {

@@ -15,7 +15,6 @@ namespace StoreBilling
 
         readonly List<string> paid = new List<string>();
         readonly Queue<Action> answers = new Queue<Action>();
-        int connections;
 
         static Billing Store
         {
@@ -31,12 +30,8 @@ namespace StoreBilling
             }
         }
 
-        /// <summary>How many times the game has connected to the store.</summary>
-        public static int Connections { get { return Store.connections; } }
-
         public static void Connect()
         {
-            Store.connections++;
             Debug.Log("[Store] connected");
         }
 

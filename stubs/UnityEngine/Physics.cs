@@ -66,13 +66,16 @@ namespace UnityEngine
         }
 
         /// <summary>Slab test against the box turned with the object and scaled by its lossyScale
-        /// (a zero-thick box works as a flat rectangle).</summary>
+        /// (a zero-thick box works as a flat rectangle; one scaled to nothing is not hit).</summary>
         static bool Enter(BoxCollider box, Ray ray, out float tEnter)
         {
             Transform t = box.transform;
             Quaternion rot = t.rotation;
             Vector3 c = t.TransformPoint(box.center), scale = t.lossyScale, d = ray.direction;
             Vector3 half = Vector3.Scale(box.size, scale) * 0.5f;
+            if ((half.x == 0 ? 1 : 0) + (half.y == 0 ? 1 : 0) + (half.z == 0 ? 1 : 0) >= 2) {
+                tEnter = 0; return false; // a box shrunk to a line or a point has no face to hit
+            }
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             for (int i = 0; i < 3; i++) {
                 Vector3 axis = rot * (i == 0 ? Vector3.right : i == 1 ? Vector3.up : Vector3.forward);

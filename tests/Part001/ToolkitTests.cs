@@ -43,7 +43,9 @@ public class ToolkitTests : Part001Test {
         EngineHost.RunSeconds(0.2f);
         Assert.Equal("<b>Jouer</b>", mesh.text);
 
-        PRIDALINLocalizationController.Instance.CurrentLanguage = PRIDALINLocalizationController.Language.Spanish;
+        LocalizationByPRIDALIN switcher = new GameObject("Switcher").AddComponent<LocalizationByPRIDALIN>();
+        switcher.currentLanguage = PRIDALINLocalizationController.Language.Spanish;
+        EngineHost.Step();
         Assert.Equal("<b>Jugar</b>", mesh.text);
         Assert.Equal("Not translated", "Not translated".TranslateIfAvailable());
         label.SetActive(false);
@@ -78,6 +80,11 @@ public class ToolkitTests : Part001Test {
         EngineHost.RunSeconds(0.2f);
         Assert.False(hud.gameObject.activeSelf);
         Assert.True(InputX.GetMouseButton(0));
+
+        hud.HideProcessingWithError("Failed");
+        Assert.Equal("Failed", hud.StatusTextMesh.text);
+        Assert.Equal("PRIDALIN/Special/Color_AlphaFromB", hud.StatusImg.sharedMaterial.shader.name);
+        Assert.False(InputX.GetMouseButton(0));
     }
 
     [Fact] // T4

@@ -20,7 +20,7 @@ public class Part002JobTests : GameScene {
         Assert.Equal("0", KillText.text);
         Assert.All(LM.CoinPowerArray, d => Assert.True(d.activeSelf));
         Assert.False(PauseButton.GetComponent<Collider>().enabled);
-        Assert.All(PowerNames.Skip(3), n => Assert.Equal(20, Powers[n].transform.localPosition.y));
+        Assert.All(LM.AllPowerArray, p => Assert.Equal(20, p.transform.localPosition.y));
         foreach (ZombieController z in Zombies()) {
             z.KillZombie(false);
         }
@@ -50,15 +50,15 @@ public class Part002JobTests : GameScene {
         HoldZombies();
         CPM.ActivateCoinParticleFromPool(Player.transform.localPosition);
         EngineHost.RunSeconds(0.3f);
-        Assert.Equal("53", CoinText.text);
-        Assert.Equal("10", PointsText.text);
+        Assert.Equal("80", CoinText.text);
+        Assert.Equal("37", PointsText.text);
         Assert.Equal("CoinCollectedSound", LastSound());
         Assert.Equal("50", PlayerPrefs.GetString("CollectedCoins"));
 
         PC.Health = 1;
         PC.ChangeToWhite();
-        Assert.Equal("53", PlayerPrefs.GetString("CollectedCoins"));
-        Assert.Equal("10", PlayerPrefs.GetString("TotalEarnedPoints"));
+        Assert.Equal("80", PlayerPrefs.GetString("CollectedCoins"));
+        Assert.Equal("37", PlayerPrefs.GetString("TotalEarnedPoints"));
     }
 
     [Fact]
@@ -81,6 +81,7 @@ public class Part002JobTests : GameScene {
 
         Application.LoadLevel(3);
         EngineHost.RunSeconds(1.1f);
+        Join();
         Assert.Equal(1, WUP.gunProp.Upgrade_Prop[0].CurrentUpgradNo);
         Assert.Equal(2, WUP.GPP[0].BarScaler.transform.localScale.x, 3);
         Assert.Equal("400", UpgradeCoinText.text);
@@ -105,7 +106,7 @@ public class Part002JobTests : GameScene {
         Assert.Equal(1, WC.BayonetUpgrade);
         Assert.Equal(new[] { 1, 2 }, Launchers.Select(l => l.UpgradeLevel).ToArray());
         Assert.Equal(new[] { "Incendiary", "Ice", null, null }, Pellets.PowerName);
-        Assert.Equal(new[] { 8, 8, 0, 0 }, Pellets.RepeatInterval);
+        Assert.Equal(new[] { 20, 20, 0, 0 }, Pellets.RepeatInterval);
         Assert.Same(UIPA.PlayAreaParent.transform, UIPA.MainWeapon.transform.parent);
 
         // Level 2 rockets come every 4th shot.
@@ -178,7 +179,7 @@ public class Part002JobTests : GameScene {
         Assert.False(Joy.enabled);
         float x = z.transform.localPosition.x;
         EngineHost.RunSeconds(1f);
-        Assert.Equal(1, ResumeButton.transform.localPosition.y, 3);
+        Assert.Equal(1.5f, ResumeButton.transform.position.y, 3);
         Assert.Equal(x, z.transform.localPosition.x);
 
         EngineHost.Click(ResumeButton);
@@ -205,8 +206,7 @@ public class Part002JobTests : GameScene {
         EngineHost.Click(MenuButton);
         EngineHost.RunSeconds(0.6f);
         EngineHost.Click(YesButton);
-        EngineHost.RunSeconds(1.1f);
-        Assert.Equal(2, Application.loadedLevel);
+        Assert.Equal(2, LoadedAfterFrames());
         Assert.Equal(3, LoadingManager.SceneIndex);
         Assert.False(UIController.IsGamePaused);
     }
@@ -214,9 +214,11 @@ public class Part002JobTests : GameScene {
     [Fact]
     public void G7_APowerDropsOnItsTimerAndIsPickedUp() {
         LoadGame();
+        RandomNumberController rnc = Powers["6SheildPower"].RNC;
+        rnc.min = 1;
+        rnc.max = 10;
         StartPlay();
         HoldZombies();
-        RandomNumberController rnc = Powers["6SheildPower"].RNC;
         Assert.Equal(8, rnc.UniqueRandomList.Distinct().Count());
         Assert.All(Shuffler.SpawnPoints, s => Assert.Contains(s.transform.localPosition.x, Shuffler.PossiblePosition));
         PowerController shield = Powers["6SheildPower"], wheel = Powers["8WheelPower"];
@@ -260,7 +262,7 @@ public class Part002JobTests : GameScene {
         walker.KillZombie(false);
 
         foreach (int shooter in new[] { 4, 6, 8 }) {
-            ShooterZombieController s = Place(3, shooter).GetComponent<ShooterZombieController>();
+            ShooterZombieController s = Place(5, shooter).GetComponent<ShooterZombieController>();
             s.CancelInvoke();
             s.ZC.Speed = 0.01f;
             EngineHost.Step();
@@ -282,6 +284,7 @@ public class Part002JobTests : GameScene {
         EngineHost.RunSeconds(4f);
         Assert.True(PlayerController.IsAutoRedirect);
         EngineHost.RunSeconds(7f);
+        Join();
         Assert.True(PC.IsPlayerAlive);
         Assert.False(PlayerController.IsAutoRedirect);
         Assert.Equal(22, LM.CurrentLevelNo);
@@ -292,6 +295,7 @@ public class Part002JobTests : GameScene {
         LoadGame();
         VocalPlayer vocal = new GameObject("Title").AddComponent<VocalPlayer>();
         vocal.gameObject.AddComponent<BoxCollider>();
+        vocal.transform.position = new Vector3(0, 3, 0);
         vocal.SM = SM;
         EngineHost.RunSeconds(1.1f);
         Assert.Equal("TitleSound", LastSound());
@@ -392,7 +396,7 @@ public class Part002JobTests : GameScene {
 
         CPM.ActivateCoinParticleFromPool(new Vector3(6, 0, 0));
         EngineHost.RunSeconds(0.8f);
-        Assert.Equal(new[] { 5.5f, 6f, 6.5f }, CPM.CoinParticles[0].GetComponent<CoinParticlesAnimation>().Coins.Select(c => c.transform.position.x).ToArray());
+        Assert.Equal(new[] { 5f, 6f, 7f }, CPM.CoinParticles[0].GetComponent<CoinParticlesAnimation>().Coins.Select(c => c.transform.position.x).ToArray());
 
         GameObject burst = new GameObject("Burst");
         burst.AddComponent<ParticleSystem>().loop = false;

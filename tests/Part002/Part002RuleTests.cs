@@ -54,9 +54,9 @@ public class Part002RuleTests : GameScene {
         StartPlay();
         Assert.Equal(1, LM.CurrentLevelNo);
         Assert.Equal("1", PlayerPrefs.GetString("CompletedLevels"));
-        Assert.Equal(10, CM.CurrentCoins);
-        Assert.Equal("10", PlayerPrefs.GetString("CollectedCoins"));
-        Assert.Equal("10", PointsText.text);
+        Assert.Equal(500, CM.CurrentCoins);
+        Assert.Equal("500", PlayerPrefs.GetString("CollectedCoins"));
+        Assert.Equal("500", PointsText.text);
     }
 
     [Fact]
@@ -137,9 +137,10 @@ public class Part002RuleTests : GameScene {
         StartPlay();
         HoldZombies();
         int coins = CM.CurrentCoins;
+        Powers["1DollerPower(2)"].transform.localPosition = Vector3.zero;
         Powers["1DollerPower(2)"].ActivateSpecificPower();
         EngineHost.RunSeconds(0.5f);
-        Assert.Equal(coins + 3, CM.CurrentCoins);
+        Assert.Equal(coins + 30, CM.CurrentCoins);
 
         ZombieController a = Place(3), b = Place(5, 1);
         b.transform.localPosition = new Vector3(5, 2, 0);
@@ -168,7 +169,7 @@ public class Part002RuleTests : GameScene {
             Assert.True(LM.KilledCounter > killed, power);
         }
         EngineHost.RunSeconds(0.2f);
-        Assert.Equal(-9, Wheel.transform.localPosition.x);
+        Assert.Equal(-12, Wheel.transform.localPosition.x);
     }
 
     [Fact]

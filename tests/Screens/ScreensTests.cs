@@ -6,25 +6,12 @@ using Xunit;
 
 /// <summary>
 /// The screens and the scene flow, on the scenes the start builds (host/Scenes.cs): 1 main screen,
-/// 2 loading, 3 game scene. GameScene only sets the game's static state back here.
+/// 2 loading, 3 game scene, registered by GameScene.
 /// </summary>
 public class ScreensTests : GameScene {
 
-    public ScreensTests() {
-        Scenes.Root = Root;
-        Scenes.Register();
-    }
-
     static void Press(string name) {
         EngineHost.Click(GameObject.Find(name));
-    }
-
-    static int LoadedAfterFrames() {
-        int level = Application.loadedLevel;
-        for (int i = 0; i < 90 && Application.loadedLevel == level; i++) {
-            EngineHost.Step();
-        }
-        return Application.loadedLevel;
     }
 
     [Fact]

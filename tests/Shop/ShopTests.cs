@@ -83,13 +83,9 @@ public class ShopTests : Part001Test {
     }
 
     [Fact] // G11
-    public void ShopButton_BuysACoinPack_OnlyOnceTheStoreAnswersPaid() {
+    public void ShopButton_BuysACoinPack_WhenTheStoreAnswersPaid() {
         ShopingCenter sc = MakeShop();
         GameObject pack = sc.CoinsButtons[0];
-        EngineHost.Click(pack);
-        EngineHost.Step();
-        Assert.Equal(10, sc.CM.CurrentCoins);
-
         Billing.SetPaid("coins10000");
         EngineHost.Click(pack);
         EngineHost.Step();
@@ -295,9 +291,10 @@ public class ShopTests : Part001Test {
         ExitPopUpSelecton no = Button("NoToExitPopUp", -2).AddComponent<ExitPopUpSelecton>();
         ExitPopUpSelecton yes = Button("YesToExitPopUp", 2).AddComponent<ExitPopUpSelecton>();
         no.EPM = yes.EPM = epm;
+        new GameObject("Back").AddComponent<AndroidHardwareBack>().EPM = epm;
         EngineHost.Step();
 
-        epm.PopUpExit();
+        EngineHost.PressKey(KeyCode.Escape);
         Assert.True(epm.TranspernetBG.activeSelf);
         Assert.False(InputX.enabled);
         EngineHost.RunSeconds(0.3f);

@@ -46,7 +46,7 @@ namespace PRIDALIN
                 return false;
             }
             value = PlayerPrefs.GetString(key);
-            return value != null;
+            return true;
         }
 
         public static void SetString(string key, string value)
