@@ -40,7 +40,8 @@ public static class Host {
 
     /// <summary>
     /// One command a line: press|click NAME, key KEYCODE, touch X Y | touch NAME,
-    /// drag X1 Y1 X2 Y2 [SECONDS], wait SECONDS, texts, prefs, scene N, quit. Ends at quit or at the end of the input.
+    /// drag X1 Y1 X2 Y2 [SECONDS], wait SECONDS, texts, prefs, scene N, quit. Ends at quit, at the end of the input,
+    /// or when the game quits (Application.Quit).
     /// </summary>
     public static void Run(TextReader input, TextWriter output) {
         string line;
@@ -60,6 +61,9 @@ public static class Host {
                 output.WriteLine("! " + e.GetType().Name + ": " + e.Message);
             }
             Shows(output);
+            if (EngineHost.QuitRequested) {
+                break; // Application.Quit ends the player
+            }
         }
     }
 

@@ -221,6 +221,21 @@ public static class Scenes {
         Button("8ResetNo", ssm.ResetScreen.gameObject, 0, -3, "NO");
 
         Add<AndroidHardwareBackManager>(Top("BackKey")).SSM = ssm;
+
+        // The exit popup the back key opens.
+        GameObject exit = Top("ExitPopUp");
+        ExitPopManager epm = Add<ExitPopManager>(exit);
+        epm.PopUpCurve = epm.PopDownCurve = Curve();
+        epm.TranspernetBG = Obj("TranspernetBG", exit, 0, 0, -1.5f);
+        epm.TranspernetBG.SetActive(false);
+        epm.TargetScale = Obj("TargetScale", exit, 0, 0).transform;
+        GameObject popUp = Obj("MainPopUp", exit, 0, 0, -2);
+        Text("ExitText", popUp, -2, 1, "EXIT THE GAME?");
+        Add<ExitPopUpSelecton>(Button("NoToExitPopUp", popUp, -2, -1, "NO")).EPM = epm;
+        Add<ExitPopUpSelecton>(Button("YesToExitPopUp", popUp, 2, -1, "YES")).EPM = epm;
+        popUp.transform.localScale = Vector3.zero;
+        epm.MainPopUp = popUp.transform;
+        Add<AndroidHardwareBack>(exit).EPM = epm;
         Done();
     }
 
