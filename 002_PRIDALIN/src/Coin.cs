@@ -9,7 +9,7 @@ public class Coin : MonoBehaviour {
     public SoundManager SM;
     public int CoinValue = 1;
     public float MinimumDistance = 0.75f;
-    public float CheckInterval = 0.1f;
+    const float CheckInterval = 0.1f;
 
     void StartDistanceCalculation() {
         CancelInvoke("CalculateDistance");

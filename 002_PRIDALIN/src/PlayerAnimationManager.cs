@@ -6,8 +6,8 @@ using PRIDALIN;
 /// </summary>
 public class PlayerAnimationManager : MonoBehaviour {
     public Transform Weapon;
-    public Vector3 RecoilOffset = new Vector3(0.2f, 0, 0);
-    public float RecoilTime = 0.15f;
+    static readonly Vector3 RecoilOffset = new Vector3(0.2f, 0, 0);
+    const float RecoilTime = 0.15f;
     public PRIDALINAnimationCurve RecoilCurve;
     Vector3 weaponHome;
 

@@ -35,15 +35,15 @@ public class PlayerController : MonoBehaviour {
     public float Health = 10f;
     /// <summary>Health lost per hurt; the health upgrade lowers it.</summary>
     public float DamageFactor = 1f;
-    public float HealAmount = 3f;
-    public float ShotDamage = 1f;
-    public float FireRange = 6f;
-    public float RangePerAccuracyLevel = 2f;
-    public float MeleeRange = 1.5f;
-    public float MeleeDamage = 1f;
-    public float JumpHeight = 2f;
-    public float JumpTime = 0.8f;
-    public float GameOverDelay = 4f;
+    const float HealAmount = 3f;
+    const float ShotDamage = 1f;
+    const float FireRange = 6f;
+    const float RangePerAccuracyLevel = 2f;
+    const float MeleeRange = 1.5f;
+    const float MeleeDamage = 1f;
+    const float JumpHeight = 2f;
+    const float JumpTime = 0.8f;
+    const float GameOverDelay = 4f;
 
     public bool isJump;
     public bool IsPlayerAlive;

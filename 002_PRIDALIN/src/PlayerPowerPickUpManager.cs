@@ -10,8 +10,8 @@ public class PlayerPowerPickUpManager : MonoBehaviour {
     public PlayerController PC;
     public PowerController[] Powers;
     public GameObject Shield;
-    public float PickUpDistance = 1f;
-    public float ShieldTime = 10f;
+    const float PickUpDistance = 1f;
+    const float ShieldTime = 10f;
 
     void Awake() {
         IsShielded = false;

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class PowerAISystem : MonoBehaviour {
     public PowerController[] Powers;
-    public float PowerLifeTime = 6f;
+    const float PowerLifeTime = 6f;
 
     public void StartPowerAISystem() {
         CancelInvoke("TakeBackUnpickedPowers");

@@ -7,7 +7,7 @@ using UnityEngine;
 public class ZombieBullet : MonoBehaviour {
     public PlayerController PC;
     public float Speed = 8f;
-    public float HitDistance = 0.5f;
+    const float HitDistance = 0.5f;
     Vector3 target;
     bool isFlying;
 

@@ -20,13 +20,13 @@ public class ZombieController : MonoBehaviour {
     public Vector3 Attack2Scale = Vector3.one;
 
     public float Speed = 1f;
-    public float SpawnHeight = 20f;
-    public float DropSpeed = 20f;
-    public float AttackDistance = 1f;
-    public float AttackInterval = 1f;
-    public float FreezeTime = 5f;
-    public float MinDropDelay = 1f;
-    public float MaxDropDelay = 5f;
+    const float SpawnHeight = 20f;
+    const float DropSpeed = 20f;
+    const float AttackDistance = 1f;
+    const float AttackInterval = 1f;
+    const float FreezeTime = 5f;
+    const float MinDropDelay = 1f;
+    const float MaxDropDelay = 5f;
 
     public bool IsFreezed;
     /// <summary>Dropping or on the ground; false while parked at the spawn point.</summary>
