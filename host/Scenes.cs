@@ -77,7 +77,7 @@ public static class Scenes {
     }
 
     /// <summary>A button of the play area: a press turns its collider off for a while (ButtonClickEffect).</summary>
-    static GameObject GameButton(string name, GameObject parent, float x, float y, string label, float delay = 0.3f) {
+    static GameObject GameButton(string name, GameObject parent, float x, float y, string label, float delay = 0.5f) {
         GameObject g = Button(name, parent, x, y, label);
         g.AddComponent<ButtonClickValidation>().Dealy = delay;
         return g;
@@ -188,7 +188,12 @@ public static class Scenes {
         alert.No = Text("Label_Text", no, 0, 0, "");
         alert.Yes = Text("Label_Text", Button("PRIDALINStartAlert_Yes_Btn", btns, 2, 0, ""), 0, 0, "");
         alert.MaxMessageSize = 6;
+        // Each panel has its material; the two buttons share one.
+        alert.TitleRenderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+        alert.MainBGRenderer.sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+        alert.ButtonRenderer.sharedMaterial = alert.Yes.transform.parent.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
         alert.alertdata = new AlertData();
+        alert.alertdata.url = "market://details?id=com.example.moregames";
         alert.alertdata.gameName = "MORE GAMES";
         alert.alertdata.buttonNoText = "NO";
         alert.alertdata.buttonYesText = "YES";
@@ -227,6 +232,7 @@ public static class Scenes {
         ExitPopManager epm = Add<ExitPopManager>(exit);
         epm.PopUpCurve = epm.PopDownCurve = Curve();
         epm.TranspernetBG = Obj("TranspernetBG", exit, 0, 0, -1.5f);
+        Add<BoxCollider>(epm.TranspernetBG).size = new Vector3(20, 12, 0.1f);
         epm.TranspernetBG.SetActive(false);
         epm.TargetScale = Obj("TargetScale", exit, 0, 0).transform;
         GameObject popUp = Obj("MainPopUp", exit, 0, 0, -2);
@@ -343,11 +349,12 @@ public static class Scenes {
         cm.WUP = wup;
         cm.PlayButton = play;
 
-        // The shop slides in from the right; the full version pop-up scales up in front.
+        // The shop slides in from the right, in front of the upgrade panel; the full version pop-up scales up in front.
         GameObject shopScreen = Obj("ShopScreen", up, 20, 0, -1);
+        Add<BoxCollider>(shopScreen).size = new Vector3(20, 12, 0.1f);
         usa.ShopScreenGO = shopScreen;
-        usa.ShopInitialPosition = Obj("ShopInitialPosition", up, 20, 0);
-        usa.ShopTargetPosition = Obj("ShopTargetPosition", up, 0, 0);
+        usa.ShopInitialPosition = Obj("ShopInitialPosition", up, 20, 0, -1);
+        usa.ShopTargetPosition = Obj("ShopTargetPosition", up, 0, 0, -1);
         ShopingCenter sc = Add<ShopingCenter>(up);
         wus.SC = sc;
         sc.CM = cm;
@@ -406,6 +413,7 @@ public static class Scenes {
         cm.CoinTextAtPlayAreaScreen = wup.CoinTextPlayeArea = Text("CoinTextPlayArea", controls, 2, 4.3f, "");
         cm.EarnedPointsTextAtPlayArea = Text("PointsTextPlayArea", controls, 4.5f, 4.3f, "");
         cm.InfiniteImageAtPlayArea = Quad("InfiniteImage", controls, 2, 4.3f);
+        cm.InfiniteImageAtPlayArea.SetActive(false);
         GameObject reloading = Text("ReloadingText", controls, 3, -3.5f, "RELOADING...").gameObject;
         reloading.SetActive(false);
 

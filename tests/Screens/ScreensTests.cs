@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using PRIDALIN;
+using PRIDALIN.Promotion;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,47 @@ public class ScreensTests : GameScene {
         Press("1Button_Menu");
         Assert.Equal(2, LoadedAfterFrames());
         Assert.Equal(1, LoadedAfterFrames());
+    }
+
+    [Fact]
+    public void G11_APackPressedInTheShownShopAsksTheStore_WhichAnswersUnpaidAndGrantsNothing() {
+        LoadGame();
+        EngineHost.RunSeconds(1f);
+        Press("2Button_Shop");
+        EngineHost.RunSeconds(1.5f);
+        Press("Button_Coins40000");
+        EngineHost.Step();
+        Assert.Contains("[Store] purchase coins_40000: not paid", EngineHost.Logs);
+        Assert.Equal(500, CM.CurrentCoins);
+        Assert.Equal("500", UpgradeCoinText.text);
+        // BACK takes the shop out, and the upgrade screen stays.
+        Press("Button_BackFromShop");
+        Assert.Equal(3, LoadedAfterFrames());
+        Assert.Equal(20f, GameObject.Find("ShopScreen").transform.localPosition.x, 2);
+    }
+
+    [Fact]
+    public void G14_MoreButtonShowsThePromotionAlert_NoClosesIt_YesOpensItsUrl() {
+        Application.LoadLevel(0);
+        EngineHost.RunSeconds(1.5f);
+        PRIDALINStartAlert alert = PRIDALINStartAlert.Instance;
+        PRIDALINAndroidNativeBridge bridge = PRIDALINAndroidNativeBridge.Instance;
+        Press("MoreButton");
+        Assert.True(alert.gameObject.activeSelf);
+        Assert.Equal("MORE GAMES", alert.Title.text);
+        Assert.False(bridge.IsBannerShown);
+        alert.Action(); // still sliding in: ignored
+        EngineHost.RunSeconds(1.6f);
+        Press("PRIDALINStartAlert_No_Btn");
+        Assert.True(bridge.IsBannerShown);
+        EngineHost.RunSeconds(1.1f);
+        Assert.False(alert.gameObject.activeSelf);
+        Assert.Empty(EngineHost.OpenedUrls);
+
+        Press("MoreButton");
+        EngineHost.RunSeconds(1.6f);
+        Press("PRIDALINStartAlert_Yes_Btn");
+        Assert.Equal(new[] { alert.alertdata.url }, EngineHost.OpenedUrls);
     }
 
     [Fact]

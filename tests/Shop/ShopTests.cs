@@ -6,8 +6,9 @@ using StoreBilling;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G11–G14: the shop's purchases through the store stand-in, the ads on the bridge stand-in,
-/// the exit dialogs and the promotion alert, each in a scene built as the game's screens join them.</summary>
+/// <summary>G12, G13 and the rules of G11–G14: the shop's purchases through the store stand-in, the ads on the
+/// bridge stand-in, the exit dialogs and the promotion alert, each in a scene built as the game's screens join
+/// them. The G11 and G14 tests run on the start's scenes (ScreensTests).</summary>
 public class ShopTests : Part001Test {
 
     static readonly string[] Ids = { "coins10000", "coins40000", "coins100000", "coins220000", "fullversion" };
@@ -80,18 +81,6 @@ public class ShopTests : Part001Test {
         int coins;
         PlayerPrefsX.GetInt("CollectedCoins", out coins);
         return coins;
-    }
-
-    [Fact] // G11
-    public void ShopButton_BuysACoinPack_WhenTheStoreAnswersPaid() {
-        ShopingCenter sc = MakeShop();
-        GameObject pack = sc.CoinsButtons[0];
-        Billing.SetPaid("coins10000");
-        EngineHost.Click(pack);
-        EngineHost.Step();
-        Assert.Equal(10010, sc.CM.CurrentCoins);
-        Assert.Equal("10010", sc.CM.CoinTextAtUpgradeScreen.text);
-        Assert.Equal(10010, SavedCoins());
     }
 
     [Fact]
@@ -352,69 +341,18 @@ public class ShopTests : Part001Test {
             buttonColor = Color.white, buttonTextColor = Color.black, backGroundColor = Color.white, backGroundTextColor = Color.yellow };
     }
 
-    [Fact] // G14
-    public void PromotionAlert_SlidesIn_ItsYesButtonOpensTheUrl_AndSlidesOut() {
-        new GameObject("AdManager").AddComponent<PRIDALINAdManager>();
+    [Fact]
+    public void PromotionAlert_TakesItsDataColoursAndLineBreaks_ShortMessageGetsTheDefault_HexToColorReadsThreeDigitBlack() {
         PRIDALINStartAlert alert = MakeAlert();
         EngineHost.Step();
-        Assert.False(alert.gameObject.activeSelf);
-        Assert.Equal("PRIDALIN", alert.transform.parent.name);
-
         alert.Show(Data("Free today. Get it now"));
-        Assert.True(alert.gameObject.activeSelf);
-        Assert.True(SplashScreenManager.Instance.ColliderMain.activeSelf);
-        Assert.False(Bridge.IsBannerShown);
-        Assert.False(PRIDALINPromotion.Instance.IsPromotionalInputDisabled);
-        Assert.Equal("Other Game", alert.Title.text);
         Assert.Equal("Free today.\n Get it now", alert.Message.text);
-        Assert.Equal("PRIDALINStartAlert_Yes_Btn", alert.Yes.name);
         Assert.Equal(Red, alert.TitleRenderer.sharedMaterial.color);
         Assert.Equal(Color.yellow, alert.Message.color);
-        Assert.Equal(35f, alert.CommonParent.localPosition.y);
-
-        alert.Action(); // still sliding in: ignored
-        Assert.Empty(EngineHost.OpenedUrls);
-        EngineHost.RunSeconds(1.6f);
-        Assert.InRange(alert.CommonParent.localPosition.y, 0f, 0.01f);
-        EngineHost.Click(alert.Yes.gameObject);
-        Assert.Equal(new[] { "market://details?id=other.game" }, EngineHost.OpenedUrls);
-        Assert.True(Bridge.IsBannerShown);
-        Assert.True(PRIDALINPromotion.Instance.IsPromotionalInputDisabled);
-        EngineHost.RunSeconds(1.1f);
-        Assert.False(alert.gameObject.activeSelf);
-        Assert.False(SplashScreenManager.Instance.ColliderMain.activeSelf);
-    }
-
-    [Fact]
-    public void PromotionAlert_ShortMessageGetsTheDefault_HexToColorReadsThreeDigitBlack() {
-        PRIDALINStartAlert alert = MakeAlert();
-        EngineHost.Step();
         alert.Show(Data("Hi"));
         Assert.Equal("FREE for Limited Time!!\nDownload Now?", alert.Message.text);
         MethodInfo hex = typeof(PRIDALINStartAlert).GetMethod("HexToColor", BindingFlags.NonPublic | BindingFlags.Instance);
         Assert.Equal(new Color(0, 0, 0, 1), hex.Invoke(alert, new object[] { "#000" }));
         Assert.Equal(new Color(1, 128 / 255f, 0, 1), hex.Invoke(alert, new object[] { "#ff8000" }));
-    }
-
-    [Fact]
-    public void MoreButton_ShownOnceThePromotionCan_ItsTapShowsTheAlert() {
-        PRIDALINStartAlert alert = MakeAlert();
-        alert.alertdata = Data("Free today");
-        GameObject more = Button("MoreBtn", 0);
-        more.AddComponent<MoreBtnEvent>();
-        GameObject screen = new GameObject("MainScreen");
-        screen.SetActive(false);
-        WebserviceDemo demo = screen.AddComponent<WebserviceDemo>();
-        demo.MoreBtn = more;
-        demo.moreBtnRenderr = more.GetComponent<Renderer>();
-        screen.SetActive(true);
-        Assert.False(more.activeSelf); // the promotion has not loaded its art yet
-        EngineHost.Step();
-        Assert.True(more.activeSelf);
-        Assert.NotNull(more.GetComponent<Renderer>().material.mainTexture);
-
-        EngineHost.Click(more);
-        Assert.True(alert.gameObject.activeSelf);
-        Assert.Equal("Other Game", alert.Title.text);
     }
 }
