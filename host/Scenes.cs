@@ -711,8 +711,9 @@ public static class Scenes {
             ppm.PowerParticleArray[i] = p;
         }
         CoinParticleManager cpm = Add<CoinParticleManager>(Obj("CoinParticles", ground, 0, 0));
-        cpm.CoinParticles = new GameObject[2];
-        for (int i = 0; i < 2; i++) {
+        // One coin burst for each dollar power a finished level drops.
+        cpm.CoinParticles = new GameObject[3];
+        for (int i = 0; i < 3; i++) {
             GameObject burst = Obj("CoinBurst", cpm.gameObject, 0, 0);
             CoinParticlesAnimation cpa = Add<CoinParticlesAnimation>(burst);
             cpa.ExplosionCurve = Curve();

@@ -108,6 +108,7 @@ public class TweenController : MonoBehaviour
         Vector3 From = Vector3.zero;
 
         Loops = 0;
+        isAnimationGoingReverse = false;
 
         switch(animationMode){
             case PRIDALIN.Animation2D.AnimationMode.EulerAngles:

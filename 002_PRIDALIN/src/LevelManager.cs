@@ -109,6 +109,8 @@ public class LevelManager : MonoBehaviour {
   }
 
   private void LevelCompleted() {
+     // The round is over: the coins left uncollected are cleared and their bursts are free again.
+     CoinPowerArray[0].GetComponent<PowerController>().CPM.ResetUnCollectedCoins();
      // Levels below 25 just advance. Finishing level 25 or later also shows the completion screen
      // and turns off the joystick.
      if(CurrentLevelNo < 25) {

@@ -331,9 +331,9 @@ public class UIController : MonoBehaviour {
 
 	void GoToHomeScreenAfterGameFinish ()
 	{
-		// SceneIndex tells the loading scene, build index 3, to go on to scene 0.
+		// SceneIndex tells the loading scene, build index 2, to go on to scene 0.
 		LoadingManager.SceneIndex = 0;
-		Application.LoadLevel( 3 );
+		Application.LoadLevel( 2 );
 	}
 
 	void GoToHomeScreenAfterAnimation ()

@@ -29,6 +29,13 @@ public class ToolkitTests : Part001Test {
         EngineHost.RunSeconds(1f);
         Assert.Equal(y, ball.transform.localPosition.y);
         Assert.Equal(2, ((IList)GetStatic(typeof(Animation2D), "pool")).Count);
+        // Reused (first in, first out), the ball's controller, stopped while going back, starts its next ping-pong going out.
+        GameObject[] again = { new GameObject("A"), new GameObject("B") };
+        foreach (GameObject g in again) {
+            g.transform.DoAnimate(new Vector3(0, 4, 0), Animation2D.AnimationMode.LocalPosition, true, 0, linear, 1f, Vector3.one);
+        }
+        EngineHost.RunSeconds(1.5f);
+        Assert.All(again, g => Assert.InRange(g.transform.localPosition.y, 1f, 3f));
     }
 
     [Fact] // T2

@@ -24,6 +24,11 @@ public class Part002JobTests : GameScene {
         foreach (ZombieController z in Zombies()) {
             z.KillZombie(false);
         }
+        // Each bonus dollar bursts into coins; the coins left at the level's end are cleared.
+        foreach (GameObject dollar in LM.CoinPowerArray) {
+            dollar.GetComponent<PowerController>().ActivateSpecificPower();
+        }
+        Assert.Equal(LM.CoinPowerArray.Length, CPM.CoinParticles.Count(burst => burst.activeSelf));
 
         EngineHost.RunSeconds(8.1f);
         Assert.Equal("2", PlayerPrefs.GetString("CompletedLevels"));
@@ -31,6 +36,7 @@ public class Part002JobTests : GameScene {
         Assert.Equal("2", LevelText.text);
         Assert.DoesNotContain(Zombies(), z => z.IsOnField);
         Assert.All(LM.CoinPowerArray, d => Assert.True(d.transform.localPosition.y <= 1));
+        Assert.All(CPM.CoinParticles, burst => Assert.False(burst.activeSelf));
     }
 
     [Fact]

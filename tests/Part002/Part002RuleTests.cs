@@ -43,6 +43,10 @@ public class Part002RuleTests : GameScene {
         EngineHost.RunSeconds(0.7f);
         Assert.True(InputX.enabled);
         Assert.Equal(Vector3.zero, LM.GameCompletedScreen.transform.localPosition);
+        // HOME goes through the loading scene to the main screen.
+        EngineHost.Click(LM.GameCompletedScreen.transform.Find("HomeButtonOnGC").gameObject);
+        Assert.Equal(2, LoadedAfterFrames());
+        Assert.Equal(0, LoadedAfterFrames());
     }
 
     [Fact]
