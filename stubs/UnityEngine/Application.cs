@@ -56,12 +56,11 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Each line goes to EngineHost.Logs (warnings start "Warning: ", errors "Error: ") and,
+    /// <summary>Each line goes to EngineHost.Logs (errors start "Error: ") and,
     /// with EngineHost.EchoLog, to the console.</summary>
     public static class Debug
     {
         public static void Log(object message) { Write(Text(message)); }
-        public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
         public static void LogError(object message) { Write("Error: " + Text(message)); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 

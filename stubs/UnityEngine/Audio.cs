@@ -5,16 +5,12 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         internal AudioClip() { name = ""; }
-        public float length { get; set; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool loop { get; set; }
-        /// <summary>True from Play until Stop.</summary>
+        /// <summary>True from Play on.</summary>
         public bool isPlaying { get; private set; }
         /// <summary>Stand-in state: the last clip started by Play or PlayOneShot, and how many were started.</summary>
         public AudioClip lastPlayed { get; private set; }
@@ -22,7 +18,6 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; lastPlayed = clip; playCount++; }
         public void PlayOneShot(AudioClip clip) { lastPlayed = clip; playCount++; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class AudioListener : Behaviour

@@ -1,6 +1,5 @@
 // Part of a plain stand-in for the Unity engine (assembly UnityEngine): Component, Behaviour and
 // MonoBehaviour (Invoke, coroutines); the life cycle itself is run by EngineHost.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,12 +20,10 @@ namespace UnityEngine
         internal virtual void Attached(bool cloned) { }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
     }
 
     public class Behaviour : Component

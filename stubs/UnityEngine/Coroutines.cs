@@ -15,11 +15,7 @@ namespace UnityEngine
 
     public class WaitForEndOfFrame : YieldInstruction { }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     /// <summary>A running routine: a stack of enumerators (a yielded IEnumerator runs nested) and
     /// what it waits for.</summary>
@@ -74,14 +70,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No network in the stand-in: done at once, empty text, and an error.</summary>
+    /// <summary>No network in the stand-in: done at once, empty text.</summary>
     public class WWW
     {
         public WWW(string url) { this.url = url; }
         public string url { get; private set; }
         public bool isDone { get { return true; } }
         public string text { get { return ""; } }
-        public byte[] bytes { get { return new byte[0]; } }
-        public string error { get { return "no network in the engine stand-in"; } }
     }
 }

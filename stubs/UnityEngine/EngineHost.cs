@@ -268,12 +268,6 @@ namespace UnityEngine
             return received;
         }
 
-        /// <summary>OnApplicationPause(paused) to every active script.</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour b in Behaviours()) if (!b.destroyed) Message(b, "OnApplicationPause", true, paused);
-        }
-
         // ---- levels ----
 
         public static void RegisterScene(int index, string name, Action build) { scenes[index] = (name, build); }
@@ -308,7 +302,6 @@ namespace UnityEngine
         public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
         public static void SetPlatform(RuntimePlatform p) { Application.platform = p; }
         public static void SetLanguage(SystemLanguage l) { Application.systemLanguage = l; }
-        public static void SetReachability(NetworkReachability r) { Application.internetReachability = r; }
 
         // ---- input ----
 

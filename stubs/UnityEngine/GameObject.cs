@@ -18,7 +18,6 @@ namespace UnityEngine
         internal bool isAsset;
         Transform transformValue;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -30,7 +29,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return transformValue; } }
-        public GameObject gameObject { get { return this; } }
         public string tag { get; set; }
         public int layer { get; set; }
         public bool activeSelf { get { return activeSelfValue; } }

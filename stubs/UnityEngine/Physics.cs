@@ -24,7 +24,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
     }
 
     /// <summary>A box of size around center in the object's space.</summary>

@@ -1,7 +1,6 @@
 // Part of a plain stand-in for the Unity engine (assembly UnityEngine): PlayerPrefs kept in memory;
 // Save writes them to the file the host set (JSON: key -> [type, value]).
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -28,19 +27,12 @@ namespace UnityEngine
             return prefs.TryGetValue(key, out v) && v[0] == type ? v[1] : null;
         }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { string v = Get(key, "int"); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { string v = Get(key, "float"); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, "string") ?? defaultValue; }
 
-        public static void SetInt(string key, int value) { prefs[key] = new[] { "int", value.ToString(CultureInfo.InvariantCulture) }; }
-        public static void SetFloat(string key, float value) { prefs[key] = new[] { "float", value.ToString("R", CultureInfo.InvariantCulture) }; }
         public static void SetString(string key, string value) { prefs[key] = new[] { "string", value ?? "" }; }
 
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
 
         /// <summary>Writes the prefs file, if the host set one.</summary>

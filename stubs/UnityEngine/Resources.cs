@@ -16,7 +16,6 @@ namespace UnityEngine
         public TextAsset(string text) { name = ""; data = Encoding.UTF8.GetBytes(text ?? ""); }
         public override string ToString() { return text; }
         public string text { get { return Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return (byte[])data.Clone(); } }
     }
 
     public static class Resources
@@ -27,7 +26,6 @@ namespace UnityEngine
 
         internal static void Clear() { folders.Clear(); prefabs.Clear(); placeholders.Clear(); }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         public static Object Load(string path, Type systemTypeInstance)
