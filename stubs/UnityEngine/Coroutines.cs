@@ -1,5 +1,5 @@
 // Part of a plain stand-in for the Unity engine (assembly UnityEngine): coroutines and the yield
-// instructions, plus WWW (no network: done at once, with an error).
+// instructions, plus WWW (no network: done at once, with empty text).
 using System.Collections;
 using System.Collections.Generic;
 
