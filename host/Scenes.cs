@@ -83,6 +83,11 @@ public static class Scenes {
         return g;
     }
 
+    /// <summary>A collider over the whole screen: it takes every tap that misses what lies in front of it.</summary>
+    static void ScreenCover(GameObject g) {
+        Add<BoxCollider>(g).size = new Vector3(20, 12, 0.1f);
+    }
+
     static T Add<T>(GameObject g) where T : Component {
         return g.AddComponent<T>();
     }
@@ -205,7 +210,7 @@ public static class Scenes {
         ssm.MainCam = cam;
         ssm.PanelCurve = Curve();
         ssm.ColliderMain = Obj("ColliderMain", main, 0, 0, -1);
-        Add<BoxCollider>(ssm.ColliderMain).size = new Vector3(20, 12, 0.1f);
+        ScreenCover(ssm.ColliderMain);
         ssm.ColliderMain.SetActive(false);
         Add<VocalPlayer>(Button("Title", main, -3, 3.5f, "ZOMBIES")).SM = sm;
         Text("PointTextAtMainScreen", main, -3, 2, "0");
@@ -232,7 +237,7 @@ public static class Scenes {
         ExitPopManager epm = Add<ExitPopManager>(exit);
         epm.PopUpCurve = epm.PopDownCurve = Curve();
         epm.TranspernetBG = Obj("TranspernetBG", exit, 0, 0, -1.5f);
-        Add<BoxCollider>(epm.TranspernetBG).size = new Vector3(20, 12, 0.1f);
+        ScreenCover(epm.TranspernetBG);
         epm.TranspernetBG.SetActive(false);
         epm.TargetScale = Obj("TargetScale", exit, 0, 0).transform;
         GameObject popUp = Obj("MainPopUp", exit, 0, 0, -2);
@@ -351,7 +356,7 @@ public static class Scenes {
 
         // The shop slides in from the right, in front of the upgrade panel; the full version pop-up scales up in front.
         GameObject shopScreen = Obj("ShopScreen", up, 20, 0, -1);
-        Add<BoxCollider>(shopScreen).size = new Vector3(20, 12, 0.1f);
+        ScreenCover(shopScreen);
         usa.ShopScreenGO = shopScreen;
         usa.ShopInitialPosition = Obj("ShopInitialPosition", up, 20, 0, -1);
         usa.ShopTargetPosition = Obj("ShopTargetPosition", up, 0, 0, -1);
@@ -386,7 +391,7 @@ public static class Scenes {
         usa.FullVersionInitial = Sized("FullVersionInitial", up, 0, 0, 0);
         usa.FullVersionTarget = Sized("FullVersionTarget", up, 0, 0, 1);
         usa.FullVersionColliderBG = Obj("FullVersionColliderBG", up, 0, 0, -1.5f);
-        Add<BoxCollider>(usa.FullVersionColliderBG).size = new Vector3(20, 12, 0.1f);
+        ScreenCover(usa.FullVersionColliderBG);
         usa.FullVersionColliderBG.SetActive(false);
 
         // -- the play area, started by GameControllerX.StartTheGame --

@@ -322,8 +322,6 @@ public class ShopTests : Part001Test {
         alert.Message = Text("Message", alert.CommonParent);
         alert.No = Text("Label_Text", alert.CommonParent);
         alert.Yes = Text("Label_Text", alert.CommonParent);
-        alert.Yes.transform.localPosition = new Vector3(2, 0, 0);
-        alert.Yes.gameObject.AddComponent<BoxCollider>();
         alert.TitleRenderer = alert.Title.GetComponent<Renderer>();
         alert.ButtonRenderer = alert.No.GetComponent<Renderer>();
         alert.MainBGRenderer = alert.Message.GetComponent<Renderer>();
