@@ -127,7 +127,7 @@ public class GAPurchaseItem
         // is added only when it is non-empty.
         retTable["utmipc"] = System.Uri.EscapeDataString(_sku);
         retTable["utmipn"] = System.Uri.EscapeDataString(_productName);
-        retTable["utmipr"] = _price.ToString();//Decimal does not need url escaping.
+        retTable["utmipr"] = _price.ToString(System.Globalization.CultureInfo.InvariantCulture);//Decimal does not need url escaping.
         retTable["utmiqt"] = _quantity.ToString();
         if (!string.IsNullOrEmpty(_category))
         {

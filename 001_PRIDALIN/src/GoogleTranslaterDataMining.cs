@@ -20,9 +20,10 @@ public class GoogleTranslaterDataMining : MonoBehaviour {
 		string[] localizationTags = sourceOfAllData.text.Split('\n');
 
 		for (int i = 0; i < localizationTags.Length; i++) {
-			dataSource = localizationTags[i];
+			// A CRLF file leaves a '\r' at each line's end; it belongs in neither the query nor the file name.
+			dataSource = localizationTags[i].TrimEnd('\r');
 
-			// Skips empty lines and one-character lines, such as a lone '\r' from a CRLF file.
+			// Skips empty lines and one-character lines.
 			if (dataSource.Length <= 1)
 				continue;
 
@@ -31,7 +32,7 @@ public class GoogleTranslaterDataMining : MonoBehaviour {
 			string[] translations = new string[inputLanguages.Length];
 
 			for (int t = 0; t < inputLanguages.Length; t++) {
-				string url = "http://translate.google.co.in/m?hl=en&sl=auto&tl=" + inputLanguages[t] + "&ie=UTF-8&prev=_m&q=" + dataSource.Replace(" ", "+");
+				string url = "http://translate.google.co.in/m?hl=en&sl=auto&tl=" + inputLanguages[t] + "&ie=UTF-8&prev=_m&q=" + System.Uri.EscapeDataString(dataSource);
 				WWW www = new WWW (url);
 				
 				while (!www.isDone);
@@ -60,8 +61,8 @@ public class GoogleTranslaterDataMining : MonoBehaviour {
 				translations[t] = str;
 			}
 
-			if(!Directory.Exists(@"TranslationText"))
-        		Directory.CreateDirectory(@"TranslationText");
+			if(!Directory.Exists(@"Assets/Resources/PRIDALIN/PRIDALINLocalization/"))
+        		Directory.CreateDirectory(@"Assets/Resources/PRIDALIN/PRIDALINLocalization/");
 
 			string path = @"Assets/Resources/PRIDALIN/PRIDALINLocalization/";
 			path += dataSource + ".txt";

@@ -88,9 +88,13 @@ public class TheHandler : MonoBehaviour
 		}
 	}
 
+    readonly object logLock = new object();
+
     void AppendLog(TcpClient client, string data){
 
-        System.IO.File.AppendAllText( logFileName, client.Client.RemoteEndPoint+"\n"+data+"\n---------------------");
+        // Clients are handled on their own threads; one append at a time.
+        lock(logLock)
+            System.IO.File.AppendAllText( logFileName, client.Client.RemoteEndPoint+"\n"+data+"\n---------------------");
     }
 
 	void HandleClient(TcpClient client){
@@ -177,7 +181,8 @@ public class TheHandler : MonoBehaviour
                     if(len>0){ 
                         datareceived+=len;
                         wr.Write( data1, 0, len );
-                    }
+                    }else if(datareceived < size)
+                        throw new EndOfStreamException("Connection closed after "+datareceived+" of "+size+" bytes");
 						
                     data1=null;
 
@@ -200,7 +205,7 @@ public class TheHandler : MonoBehaviour
                 bool isUserAuthorized = false;
 
                 for(int i=0;i<teammembersnames.Length;i++)
-                    if(teammembersnames[i].Length > 0 && stringToCheck.ToLower().Contains( teammembersnames[i].ToLower() ))
+                    if(teammembersnames[i].Length > 0 && stringToCheck.ToLower() == teammembersnames[i].ToLower())
                     isUserAuthorized = true;
 
                 string toSend ="";
@@ -237,8 +242,16 @@ public class TheHandler : MonoBehaviour
                     string secondReply = TheHandler.GetDataDecodedByHeader(stream).GetASCIIString();
                     if(secondReply.Contains("GetMyFile ")){
                         string fileTosend = secondReply.Substring(10);
-                        if(allfiles.Length > 0 && fileTosend == Path.GetFileName(allfiles[0]))
+                        List<string> pending = allfiles.ToList();
+                        int sentIndex = pending.FindIndex(f => Path.GetFileName(f) == fileTosend);
+                        if(sentIndex >= 0){
                         TheHandler.SendDataWithHeader(PRIDALINFile.ReadAllBytes(PathInside("ExtraData/Files/", fileTosend)), stream );
+                        pending.RemoveAt(sentIndex);
+                        }
+                        // Only the sent file leaves the list; the list goes once it is empty.
+                        if(pending.Count > 0)
+                        File.WriteAllLines(senderListFile, pending);
+                        else
                         File.Delete(senderListFile);
                     }
                 }else{
@@ -295,10 +308,12 @@ public class TheHandler : MonoBehaviour
                 else{
                     string checkcontents = File.ReadAllText(filenameToOpen);
                     if(checkcontents.Length > 1)
-                    fileContents = "negative";
-                    else
                     fileContents = checkcontents;
+                    else
+                    fileContents = "negative";
                 }
+
+                TheHandler.SendDataWithHeader( Encoding.ASCII.GetBytes(fileContents), stream );
 
             }else if(datarstr == "GetAPKList"){
 
@@ -367,7 +382,10 @@ public class TheHandler : MonoBehaviour
         int len=0; 
         do{ 
 
-            len = stream.Read( data, 0, data.Length);
+            int got = stream.Read( data, len, data.Length-len);
+            if(got==0)
+                throw new EndOfStreamException("Connection closed in the header");
+            len += got;
 
         }while(len!=20);
 
@@ -378,13 +396,14 @@ public class TheHandler : MonoBehaviour
             if(_data.Contains("crossdomain.xml")){
                 string respo = "HTTP/1.1 200 OK\n";
                 respo += "Content-Type: text/xml\n";
-                respo += "Content-Length: length\n\n";
-                respo += PRIDALINFile.ReadAllText("crossdomain.xml");
+                string policy = PRIDALINFile.ReadAllText("crossdomain.xml");
+                respo += "Content-Length: "+Encoding.ASCII.GetByteCount(policy)+"\n\n";
+                respo += policy;
           
                 stream.Write( Encoding.ASCII.GetBytes(respo), 0,  Encoding.ASCII.GetBytes(respo).Length );
             }
 
-            return Encoding.ASCII.GetBytes(  _data.Split(':')[1] );
+            return Encoding.ASCII.GetBytes(  _data.Split(':')[0] );
         }
         long size = long.Parse(_data.Split(':')[1]);
         long datareceived=0;
@@ -395,6 +414,8 @@ public class TheHandler : MonoBehaviour
             byte[] datarec = new byte[65000];
 
             len = stream.Read( datarec, 0, datarec.Length);
+            if(len==0 && datareceived!=size)
+                throw new EndOfStreamException("Connection closed after "+datareceived+" of "+size+" bytes");
             
             if(len>0){
                 memoryThing.Write( datarec, 0, len );
@@ -420,14 +441,17 @@ public class TheHandler : MonoBehaviour
         int len=0; 
         do{ 
 
-            len = stream.Read( data, 0, data.Length);
+            int got = stream.Read( data, len, data.Length-len);
+            if(got==0)
+                throw new EndOfStreamException("Connection closed in the header");
+            len += got;
 
         }while(len!=20);
 
         string _data = Encoding.ASCII.GetString(data);
 
         if(_data.Split(':').Length==1){
-            return Encoding.ASCII.GetBytes(  _data.Split(':')[1] );
+            return Encoding.ASCII.GetBytes(  _data.Split(':')[0] );
         }
         long size = long.Parse(_data.Split(':')[1]);
         long datareceived=0;
@@ -439,6 +463,8 @@ public class TheHandler : MonoBehaviour
             byte[] datarec = new byte[65000];
 
             len = stream.Read( datarec, 0, datarec.Length);
+            if(len==0 && datareceived!=size)
+                throw new EndOfStreamException("Connection closed after "+datareceived+" of "+size+" bytes");
             
             if(len>0){
                 memoryThing.Write( datarec, 0, len );
@@ -463,8 +489,11 @@ public class TheHandler : MonoBehaviour
         int len=0; 
         do{ 
 
-            len = stream.Read( data, 0, data.Length);
-            progress = len;
+            int got = stream.Read( data, len, data.Length-len);
+            if(got==0)
+                throw new EndOfStreamException("Connection closed in the header");
+            len += got;
+            progress = 0;
 
         }while(len!=20);
 
@@ -473,12 +502,13 @@ public class TheHandler : MonoBehaviour
             if(_data.Contains("crossdomain.xml")){
                 string respo = "HTTP/1.1 200 OK\n";
                 respo += "Content-Type: text/xml\n";
-                respo += "Content-Length: length\n\n";
-                respo += PRIDALINFile.ReadAllText("crossdomain.xml");
+                string policy = PRIDALINFile.ReadAllText("crossdomain.xml");
+                respo += "Content-Length: "+Encoding.ASCII.GetByteCount(policy)+"\n\n";
+                respo += policy;
           
                 stream.Write( Encoding.ASCII.GetBytes(respo), 0,  Encoding.ASCII.GetBytes(respo).Length );
             }
-            return Encoding.ASCII.GetBytes(  _data.Split(':')[1] );
+            return Encoding.ASCII.GetBytes(  _data.Split(':')[0] );
         }
         long size = long.Parse(_data.Split(':')[1]);
         long datareceived=0;
@@ -491,6 +521,8 @@ public class TheHandler : MonoBehaviour
             byte[] datarec = new byte[65000];
 
             len = stream.Read( datarec, 0, datarec.Length);
+            if(len==0 && datareceived!=size)
+                throw new EndOfStreamException("Connection closed after "+datareceived+" of "+size+" bytes");
             
             if(len>0){
                 memoryThing.Write( datarec, 0, len );

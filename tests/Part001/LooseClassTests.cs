@@ -54,9 +54,51 @@ public class LooseClassTests : Part001Test {
                 Assert.Equal(70000, TheHandler.GetDataDecodedByHeaderProgress(to, ref progress).Length);
                 sending.Wait();
                 Assert.InRange(progress, 0f, 1f);
+
+                // A header that comes in two parts is joined; one with no colon comes back as it is.
+                to.ReadTimeout = 5000;
+                from.Write("Size:0000".GetASCIIBytes(), 0, 9);
+                System.Threading.Tasks.Task.Delay(100).ContinueWith(t => from.Write("00000000002ok".GetASCIIBytes(), 0, 13));
+                Assert.Equal("ok", TheHandler.GetDataDecodedByHeader(to).GetASCIIString());
+                from.Write("<policy-file-request<policy-file-request".GetASCIIBytes(), 0, 40);
+                Assert.Equal("<policy-file-request", TheHandler.GetDataDecodedByHeaderWithExecption(to).GetASCIIString());
+                Assert.Equal("<policy-file-request", TheHandler.GetDataDecodedByHeaderProgress(to, ref progress).GetASCIIString());
+                // A sender gone before the announced size is an error, not an endless wait.
+                from.Write("Size:000000000000010abc".GetASCIIBytes(), 0, 23);
+                sender.Close();
+                System.Threading.Tasks.Task<byte[]> reading = System.Threading.Tasks.Task.Run(() => TheHandler.GetDataDecodedByHeader(to));
+                Assert.True(((IAsyncResult)reading).AsyncWaitHandle.WaitOne(5000));
+                Assert.IsType<EndOfStreamException>(reading.Exception.InnerException);
             }
         }
         listener.Stop();
+    }
+
+    [Fact]
+    public void TheHandler_AnswersAnHttpRequestForTheCrossDomainPolicy() {
+        string cwd = Directory.GetCurrentDirectory();
+        string temp = Directory.CreateTempSubdirectory("thehandler").FullName;
+        Directory.SetCurrentDirectory(temp);
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        try {
+            File.WriteAllText("crossdomain.xml", "<cross-domain-policy/>");
+            using (TcpClient browser = new TcpClient()) {
+                browser.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                using (TcpClient server = listener.AcceptTcpClient()) {
+                    browser.GetStream().Write("GET /crossdomain.xml HTTP/1.1\n\n".GetASCIIBytes(), 0, 31);
+                    Assert.Equal("GET /crossdomain.xml", TheHandler.GetDataDecodedByHeader(server.GetStream()).GetASCIIString());
+                    server.Close();
+                    string reply = new StreamReader(browser.GetStream()).ReadToEnd();
+                    Assert.StartsWith("HTTP/1.1 200 OK\n", reply);
+                    Assert.EndsWith("Content-Length: 22\n\n<cross-domain-policy/>", reply);
+                }
+            }
+        } finally {
+            listener.Stop();
+            Directory.SetCurrentDirectory(cwd);
+            Directory.Delete(temp, true);
+        }
     }
 
     [Fact] // T14

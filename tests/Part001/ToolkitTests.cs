@@ -92,6 +92,12 @@ public class ToolkitTests : Part001Test {
         Assert.Equal("Failed", hud.StatusTextMesh.text);
         Assert.Equal("PRIDALIN/Special/Color_AlphaFromB", hud.StatusImg.sharedMaterial.shader.name);
         Assert.False(InputX.GetMouseButton(0));
+        // New work within the error's three seconds: its pending hide no longer ends the overlay.
+        EngineHost.RunSeconds(1f);
+        hud.ShowProcessingHud("Loading");
+        EngineHost.RunSeconds(2.5f);
+        Assert.True(hud.gameObject.activeSelf);
+        Assert.False(InputX.GetMouseButton(0));
     }
 
     [Fact] // T4
@@ -110,6 +116,11 @@ public class ToolkitTests : Part001Test {
         EngineHost.SetMouse(ScreenOf(-3, -2));
         EngineHost.Step(10);
         Assert.Equal(new Vector3(3, 2, 0), box.transform.position, new VectorNear());
+        // A drag started by call, button up, on an object placed since: it stays, not back to the old target.
+        box.transform.position = new Vector3(1, -1, 0);
+        TouchDragManager.Instance.AddListenerWithIsDraggingByDefault(box.transform);
+        EngineHost.Step(10);
+        Assert.Equal(new Vector3(1, -1, 0), box.transform.position, new VectorNear());
 
         box.transform.AddToCurrentlyDraggingObject();
         EngineHost.MouseDown(ScreenOf(-2, 1));
@@ -161,6 +172,12 @@ public class ToolkitTests : Part001Test {
         Assert.Equal(3f, cam.orthographicSize, 2);
         Assert.Equal(new Vector3(2, 1, -10), cam.transform.position, new VectorNear());
         Assert.False(PRIDALINZoom.Instance.enabled);
+        // A second zoom half way through the first runs its own full time.
+        cam.DoZoom(5, Vector3.zero, 1f);
+        EngineHost.RunSeconds(0.5f);
+        cam.DoZoom(1, Vector3.zero, 1f);
+        EngineHost.RunSeconds(1.1f);
+        Assert.Equal(1f, cam.orthographicSize, 2);
     }
 
     [Fact] // T7
@@ -213,6 +230,14 @@ public class ToolkitTests : Part001Test {
         view.BounceToStart();
         EngineHost.RunSeconds(3);
         Assert.Equal(-3.405421f, all.localPosition.x, 2);
+        view.currentScrollViewType = PRIDALINScrollView.Type.BOX;
+        view.endOfScrollX = 2;
+        view.BounceToEnd();
+        EngineHost.RunSeconds(3);
+        Assert.Equal(2f, all.localPosition.y, 2);
+        view.BounceToStart();
+        view.currentScrollViewType = PRIDALINScrollView.Type.SINGLE;
+        EngineHost.RunSeconds(3);
 
         EngineHost.Click(view.ScrollElements[0]);
         Assert.Equal(new[] { "Item0" }, recorder.Got.ToArray());

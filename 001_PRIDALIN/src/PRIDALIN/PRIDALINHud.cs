@@ -112,6 +112,7 @@ public class PRIDALINHud : MonoBehaviour {
     /// state with no later success or error call leaves input disabled.
     /// </summary>
     public void ShowProcessingHud(string processingText) {
+        CancelInvoke("HideSelf");
         gameObject.SetActive(true);
         RevertProcessingLoader();
         isProcessing = true;
@@ -123,18 +124,19 @@ public class PRIDALINHud : MonoBehaviour {
     }
 
     public void HideProcessingWithSuccess(string successText) {
+        CancelInvoke("HideSelf");
         RevertProcessingLoader();
         gameObject.SetActive(true);
         isProcessing = false;
         InputX.enabled = false;
         StatusImg.sharedMaterial.shader = AlphaFromG;
         StatusTextMesh.text = successText.TranslateIfAvailable();
-        // Hides after 3 seconds; a second call within that time adds another pending hide rather
-        // than restarting the timer.
+        // Hides after 3 seconds; a later state cancels the pending hide and starts its own timer.
         Invoke("HideSelf", 3);
     }
 
     public void HideProcessingWithError(string errorText) {
+        CancelInvoke("HideSelf");
         RevertProcessingLoader();
         gameObject.SetActive(true);
         isProcessing = false;

@@ -33,11 +33,16 @@ public class PRIDALINLocalizationController : MonoBehaviour {
             return _CurrentLanguage;
         } set {
             _CurrentLanguage = value;
-            try {
-                // Raises the change event; the empty catch also swallows the exception thrown when
-                // there are no subscribers.
-                languageChanged();
-            } catch { }
+            if (languageChanged == null) return;
+            // Each subscriber is called on its own, so one that throws is logged and the rest
+            // still change their texts.
+            foreach (LanguageChanged subscriber in languageChanged.GetInvocationList()) {
+                try {
+                    subscriber();
+                } catch (System.Exception e) {
+                    Debug.LogError(e);
+                }
+            }
         }
     }
 
@@ -96,7 +101,8 @@ public class PRIDALINLocalizationController : MonoBehaviour {
     }
 
     public string TranslateIfAvailable(string from) {
-        if (EnglishToOthers.ContainsKey(from) && CurrentLanguage != Language.English)
+        // A file with no line for the current language leaves the English text.
+        if (EnglishToOthers.ContainsKey(from) && CurrentLanguage != Language.English && EnglishToOthers[from].Length >= (int)CurrentLanguage)
             return EnglishToOthers[from][(((int)CurrentLanguage) - 1)];
         return from;
     }

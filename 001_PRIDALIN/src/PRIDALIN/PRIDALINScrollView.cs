@@ -133,7 +133,7 @@ namespace PRIDALIN
         private float CenterXOfScrollLocal = 0; //For internal use.
         private float SpeedOfScroll = 5; //The scroll speed of the element. Can be tweaked for precision.
 
-        private bool previousTouchExist = true;
+        private bool previousTouchExist = false;
 
         /// <summary>
         /// Called by name, as there is no other caller here; records which element was pressed so a
@@ -170,7 +170,7 @@ namespace PRIDALIN
 
                 // Runs after SetActive so the active state is current: a locked element loses its
                 // collider and cannot be clicked.
-                ScrollElements[i].collider.enabled = !ScrollLocks[i].activeInHierarchy;
+                ScrollElements[i].collider.enabled = !ScrollLocks[i].activeSelf;
             }
         }
         /// <summary>
@@ -231,7 +231,7 @@ namespace PRIDALIN
 
         public void BounceToStart()
         {
-            // For BOX views the start and the end of the scroll are both Y = 0.
+            // BOX views scroll on Y from 0 to endOfScrollX.
             if (currentScrollViewType == Type.BOX)
             {
                 TargetPoint.y = 0;
@@ -245,7 +245,7 @@ namespace PRIDALIN
         {
             if (currentScrollViewType == Type.BOX)
             {
-                TargetPoint.y = 0;
+                TargetPoint.y = endOfScrollX;
             }
             else
             {
@@ -468,6 +468,7 @@ namespace PRIDALIN
             // affected.
             Material BG_Mat = Resources.Load("PRIDALINData/Materials/scrollBG", typeof(Material)) as Material;
             BG_Mat.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Background");
+            BackGround.renderer.sharedMaterial = BG_Mat;
 
             ForeGround.renderer.sharedMaterial = Resources.Load("PRIDALINData/Materials/scrollForeground", typeof(Material)) as Material;
             ForeGround.renderer.sharedMaterial.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Foreground");

@@ -64,6 +64,8 @@ namespace PRIDALIN
             // Runs on Unity's scaled time, while Update also multiplies by TimeX.timeScale[0]; if
             // the two scales differ, the zoom may stop short. A timeLength of 0 makes the speed
             // infinite or NaN.
+            // A zoom started before the last one ended replaces its pending stop.
+            CancelInvoke("StopScript");
             Invoke("StopScript", timeLength);
         }
 

@@ -40,8 +40,8 @@ namespace PRIDALIN
 
 
         /// <summary>
-        /// Actions queued here run once on the next Update; the list has no lock, so adding from
-        /// another thread can race with Update removing entries.
+        /// Actions queued here run once on the next Update. A thread adds under
+        /// lock(ListOfDispatchedMethods), which Update also takes while it removes entries.
         /// </summary>
         public static List<System.Action> ListOfDispatchedMethods=new List<System.Action>();
         public void EmptyMethod(){}
@@ -54,8 +54,11 @@ namespace PRIDALIN
            // Removing at i without decrementing skips the entry that shifts into slot i; it runs
            // on a later frame instead.
            for(int i=0;i<ListOfDispatchedMethods.Count;i++){
-                    System.Action _late=ListOfDispatchedMethods[i];
-                    ListOfDispatchedMethods.RemoveAt(i);
+                    System.Action _late;
+                    lock(ListOfDispatchedMethods){
+                        _late=ListOfDispatchedMethods[i];
+                        ListOfDispatchedMethods.RemoveAt(i);
+                    }
                     _late();
             }
         }

@@ -131,6 +131,9 @@ namespace PRIDALIN
                 someListenerExistToMove=true;
                 isInAlwaysDrag=false;
                 LocalZPosition = currentListenerTransform.position.z;
+                // No press gives a hit point: the object stays where it is until the pointer moves.
+                ExtraOffset = Vector3.zero;
+                TargetOfObjectIfAlwaysDrag = currentListenerTransform.position - Offset;
                 LastMousePosition = InputX.mousePosition;
                 lastFrameShakeTimeStarted=Time.time;
         }
@@ -152,9 +155,10 @@ namespace PRIDALIN
             currentListenerTransform=t;
             someListenerExistToMove=true;
             LocalZPosition = currentListenerTransform.position.z;
-            // Starting the target at the current position keeps the object still until the pointer
-            // moves.
-            TargetOfObjectIfAlwaysDrag = currentListenerTransform.position;
+            // Starting the target at the current position, less the offsets, keeps the object still
+            // until the pointer moves.
+            ExtraOffset = Vector3.zero;
+            TargetOfObjectIfAlwaysDrag = currentListenerTransform.position - Offset;
 
             LastMousePosition = InputX.mousePosition;
 
@@ -217,8 +221,10 @@ namespace PRIDALIN
             Vector2 CurrentMousePosition = InputX.mousePosition;
             float currentTime = Time.time;
             Vector2 diff = CurrentMousePosition-LastMousePosition;
-            // Example: a move of 0.1 of the width over 0.05 s gives 0.1*10/0.05 = 20; two reads in
-            // the same Time.time divide by zero.
+            // Example: a move of 0.1 of the width over 0.05 s gives 0.1*10/0.05 = 20. A second read
+            // in the same Time.time waits for the next frame rather than divide by zero.
+            if(currentTime<=lastFrameShakeTimeStarted)
+                return;
             LastFrameShakeSpeed= (Mathf.Abs(diff.x)*UI.inverseScreenWidth + Mathf.Abs(diff.y)*UI.inverseScreenHeight)*10/(currentTime-lastFrameShakeTimeStarted);
 
             LastMousePosition = CurrentMousePosition;

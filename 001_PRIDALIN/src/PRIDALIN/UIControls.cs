@@ -50,9 +50,7 @@ namespace PRIDALIN
             if(!Instance){
                 GameObject g= new GameObject("UIControls");
                 UIControls creation = g.AddComponent<UIControls>();
-                // The hide flag goes on the registered transform, not on the created UIControls
-                // object.
-                t.hideFlags = HideFlags.HideInHierarchy;
+                g.hideFlags = HideFlags.HideInHierarchy;
                 DontDestroyOnLoad(g);
                 Instance = creation;
             }
@@ -137,9 +135,10 @@ namespace PRIDALIN
                         }
                     }
                     
-                    // If the second ray misses or hits something else, gesture stays true from the
-                    // first ray, so a first-finger hit alone starts the gesture.
+                    // The second ray must hit the same transform as the first.
                     if(gesture)
+                    {
+                    gesture = false;
                     if (Physics.Raycast(assignedCamera.ScreenPointToRay(touch2Position), out hit, 1000))
                     {
                         Transform t2 = hit.transform;                        
@@ -149,6 +148,7 @@ namespace PRIDALIN
 
                             }
 
+                    }
                     }
 
                     // A pair starting off-target is ignored until one finger lifts.
