@@ -342,7 +342,11 @@ public class ShopTests : Part001Test {
     [Fact]
     public void PromotionAlert_TakesItsDataColoursAndLineBreaks_ShortMessageGetsTheDefault_HexToColorReadsThreeDigitBlack() {
         PRIDALINStartAlert alert = MakeAlert();
+        SplashScreenManager.Instance.ColliderMain.SetActive(true);
         EngineHost.Step();
+        // The hidden alert's start has the cover collider switched off a second later.
+        EngineHost.RunSeconds(1.05f);
+        Assert.False(SplashScreenManager.Instance.ColliderMain.activeSelf);
         alert.Show(Data("Free today. Get it now"));
         Assert.Equal("Free today.\n Get it now", alert.Message.text);
         Assert.Equal(Red, alert.TitleRenderer.sharedMaterial.color);

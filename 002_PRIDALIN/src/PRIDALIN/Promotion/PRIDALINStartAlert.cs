@@ -73,18 +73,22 @@ namespace PRIDALIN.Promotion
 
         }
         /// <summary>
-        /// Hidden and kept across scene loads until Show is called; the splash collider is switched
-        /// off one second after start.
+        /// Hidden and kept across scene loads until Show is called; the splash screen manager, which
+        /// stays active, switches its collider off one second after start.
         /// </summary>
-        IEnumerator Start()
+        void Start()
 		{
             gameObject.SetActive(false);
 			DontDestroyOnLoad (gameObject);
             PRIDALINHandling.MakeChildOfPRIDALIN(transform);
+            SplashScreenManager.Instance.StartCoroutine(SwitchOffSplashCollider());
+		}
+        IEnumerator SwitchOffSplashCollider()
+        {
             yield return new WaitForSeconds(1.0f);
 
             SplashScreenManager.Instance.ColliderMain.SetActive(false);
-		}
+        }
         IEnumerator AnimateToShow()
         {
             CanInteract = false;
