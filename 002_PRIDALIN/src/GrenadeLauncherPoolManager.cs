@@ -1,9 +1,10 @@
 using UnityEngine;
 using PRIDALIN;
+using System.Collections.Generic;
 
 public class GrenadeLauncherPoolManager : MonoBehaviour {
  
-  private int index;
+  private Queue<int> indexes = new Queue<int>();
   public GameObject[] GrenedArray;
   public Vector3 GrenadeTargetPosition;
   public Vector3 GrenadeSpawnPosition;
@@ -51,9 +52,8 @@ public class GrenadeLauncherPoolManager : MonoBehaviour {
         GrenedArray[i].transform.localPosition = GrenadeSpawnPosition - OffSet;
         GrenedArray[i].SetActive(true);
         GrenedArray[i].GetComponent<Renderer>().enabled =true;
-        // StartExplosition reads this index one second later. A second launch within that second
-        // overwrites it.
-        index = i;
+        // StartExplosition takes this index from the queue one second later, in launch order.
+        indexes.Enqueue(i);
         Animation2D.DoAnimate(GrenedArray[i].transform,GrenadeTargetPosition, Animation2D.AnimationMode.LocalPosition, false, 0f, GrenadeCurve, 0.5f,new Vector3(1f, 1f, 0f));
    		  this.Invoke("StartExplosition",1f);
         return;
@@ -62,7 +62,7 @@ public class GrenadeLauncherPoolManager : MonoBehaviour {
 	}
   
 	private void StartExplosition () {
-		GrenedArray[index].SendMessage("ActivateGrenadeExplosionParticle");
+		GrenedArray[indexes.Dequeue()].SendMessage("ActivateGrenadeExplosionParticle");
 	}
   
   /// <summary>

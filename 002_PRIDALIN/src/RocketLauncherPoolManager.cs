@@ -1,5 +1,6 @@
 using UnityEngine;
 using PRIDALIN;
+using System.Collections.Generic;
 
 public class RocketLauncherPoolManager : MonoBehaviour 
 {
@@ -9,7 +10,7 @@ public PRIDALINAnimationCurve RocketCurve;
 public Transform PlayerReferencePosition,RefDirection;
 public PlayerController PC;
 public Transform PlayerJumpReferencePosition;
-private int index;
+private Queue<int> indexes=new Queue<int>();
 	void Start () 
 	{
 	}
@@ -50,7 +51,7 @@ private int index;
 			RocketArray[i].transform.localPosition=RocketSpawnPosition-OffSet;
 			RocketArray[i].SetActive(true);
 			RocketArray[i].GetComponent<Renderer>().enabled=true;
-			index=i;
+			indexes.Enqueue(i);
 			
 			Vector3 TempDirection=RocketArray[i].transform.localScale;
 			// The rocket's x scale is the negated facing scale.
@@ -81,6 +82,7 @@ private int index;
 	
 	void StopRocketOnFinish()
 	{
+		int index=indexes.Dequeue();
 		if(RocketArray[index].activeSelf)
 		{
 		RocketArray[index].SendMessage("StopRocketOnFinish");

@@ -106,6 +106,23 @@ public class Part002RuleTests : GameScene {
     }
 
     [Fact]
+    public void EachRocketAndGrenadeIsEndedByItsOwnTimer() {
+        LoadGame();
+        StartPlay();
+        HoldZombies();
+        for (int i = 0; i < Zombies().Length; i++) Place(100, i); // out of reach: no hit ends a rocket
+        WC.RLPM.LaunchTheRocket();
+        WC.GLPM.LaunchTheGrenade();
+        EngineHost.RunSeconds(0.5f);
+        WC.RLPM.LaunchTheRocket();
+        WC.GLPM.LaunchTheGrenade();
+        EngineHost.RunSeconds(1.1f);
+        Assert.All(WC.GLPM.GrenedArray, g => Assert.False(g.GetComponent<Renderer>().enabled)); // exploded
+        EngineHost.RunSeconds(0.5f);
+        Assert.All(WC.RLPM.RocketArray, r => Assert.False(r.activeSelf));
+    }
+
+    [Fact]
     public void ShotHitsTheNearestZombieInFrontAndUsesUpAPellet() {
         PlayerPrefsX.SetInt("CompletedLevels", 3);
         LoadGame();
