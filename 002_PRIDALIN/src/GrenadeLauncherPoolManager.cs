@@ -30,7 +30,7 @@ public class GrenadeLauncherPoolManager : MonoBehaviour {
     for(int i=0; i<GrenedArray.Length; i++) {
       if(GrenedArray[i].activeSelf == false) {
         if(PC.isJump == true) {
-          GrenadeSpawnPosition = PlayerReferencePosition.position;
+          GrenadeTargetPosition = GrenadeSpawnPosition = PlayerReferencePosition.position;
           Vector3 PlayerJumpReferencePositionLocal = PlayerJumpReferencePosition.position;
           // While jumping, the spawn height follows the jump reference plus 0.5.
           GrenadeSpawnPosition.y = PlayerJumpReferencePositionLocal.y + 0.5f;

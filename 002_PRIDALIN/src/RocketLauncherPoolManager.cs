@@ -21,7 +21,7 @@ private Queue<int> indexes=new Queue<int>();
 	
 	/// <summary>
 	/// Fires the first inactive rocket, or none if all are busy. While the player is jumping, the
-	/// positions from the previous launch are reused.
+	/// spawn of the previous launch is reused and the target is 15 from it.
 	/// </summary>
 	public void LaunchTheRocket()
 	{
@@ -30,6 +30,7 @@ private Queue<int> indexes=new Queue<int>();
 			{
 			if(PC.isJump)
 				{
+				RocketTargetPosition=RocketSpawnPosition;
 				}
 				else
 				{

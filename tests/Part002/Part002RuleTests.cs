@@ -106,16 +106,20 @@ public class Part002RuleTests : GameScene {
     }
 
     [Fact]
-    public void EachRocketAndGrenadeIsEndedByItsOwnTimer() {
+    public void EachRocketAndGrenadeIsEndedByItsOwnTimer_JumpLaunchesAimAsFarAsOnTheGround() {
         LoadGame();
         StartPlay();
         HoldZombies();
         for (int i = 0; i < Zombies().Length; i++) Place(100, i); // out of reach: no hit ends a rocket
+        EngineHost.PressKey(KeyCode.W);
         WC.RLPM.LaunchTheRocket();
         WC.GLPM.LaunchTheGrenade();
         EngineHost.RunSeconds(0.5f);
         WC.RLPM.LaunchTheRocket();
         WC.GLPM.LaunchTheGrenade();
+        Assert.True(PC.isJump);
+        Assert.Equal(15, Mathf.Abs(WC.RLPM.RocketTargetPosition.x - WC.RLPM.RocketSpawnPosition.x), 3);
+        Assert.Equal(8, Mathf.Abs(WC.GLPM.GrenadeTargetPosition.x - Player.transform.position.x), 3);
         EngineHost.RunSeconds(1.1f);
         Assert.All(WC.GLPM.GrenedArray, g => Assert.False(g.GetComponent<Renderer>().enabled)); // exploded
         EngineHost.RunSeconds(0.5f);
