@@ -27,7 +27,7 @@ public class LaunchersFromMainGun : MonoBehaviour {
     if(UpgradeLevel > 0) {
       FireCounter ++;
 
-      if(FireCounter == RepeatInterval[UpgradeLevel -1]) {
+      if(FireCounter >= RepeatInterval[UpgradeLevel -1]) {
         if(gameObject.name == "01GrenadeLaucher") {
           GLPM.LaunchTheGrenade();
         }

@@ -123,6 +123,10 @@ public class Part002JobTests : GameScene {
         Assert.Equal(6, UIC.BulletCounter);
         Assert.True(WC.RLPM.RocketArray[0].activeSelf);
         Assert.False(WC.GLPM.GrenedArray[0].activeSelf);
+        // Grenades raised to level 3 (every 3rd shot) after 4 shots counted: the next shot throws one.
+        Launchers[0].UpgradeLevel = 3;
+        EngineHost.Click(FireButton);
+        Assert.True(WC.GLPM.GrenedArray[0].activeSelf);
     }
 
     [Fact]
