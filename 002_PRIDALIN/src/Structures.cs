@@ -73,9 +73,9 @@ public class GunProperty
 	{
 		GunProperty temp= new GunProperty();
 		temp.Upgrade_Prop = new UpgradeProperty[Upgrade_Prop.Length];
-		// Array.Clone copies only the references, so both GunProperty instances share the same
-		// UpgradeProperty objects.
-		temp.Upgrade_Prop = (UpgradeProperty[])Upgrade_Prop.Clone();
+		// Each UpgradeProperty is cloned too, so the two GunProperty instances share none of them.
+		for( int i=0; i < Upgrade_Prop.Length; i++)
+			temp.Upgrade_Prop[i] = Upgrade_Prop[i].Clone();
 		return temp;
 	}
 	

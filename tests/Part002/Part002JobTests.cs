@@ -91,6 +91,9 @@ public class Part002JobTests : GameScene {
         Assert.Equal(1, WUP.gunProp.Upgrade_Prop[0].CurrentUpgradNo);
         Assert.Equal(2, WUP.GPP[0].BarScaler.transform.localScale.x, 3);
         Assert.Equal("400", UpgradeCoinText.text);
+        // A clone's upgrade levels are its own.
+        WUP.gunProp.Clone().Upgrade_Prop[0].CurrentUpgradNo = 3;
+        Assert.Equal(1, WUP.gunProp.Upgrade_Prop[0].CurrentUpgradNo);
     }
 
     [Fact]
