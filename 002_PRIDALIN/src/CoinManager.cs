@@ -176,6 +176,14 @@ public class CoinManager : MonoBehaviour
 			PRIDALIN.PlayerPrefsX.SetInt ("CollectedCoins", DefaultCoin);
 			PRIDALIN.PlayerPrefsX.Save ();
 			CurrentCoins = DefaultCoin;
+			if(!ShopingCenter.IsFullVersion){
+				CoinTextAtPlayAreaScreen.text = CurrentCoins.ToString ();
+				CoinTextAtUpgradeScreen.text = CurrentCoins.ToString ();
+				InfiniteImageAtPlayArea.SetActive(false);
+			}else{
+				CoinTextAtPlayAreaScreen.text = CoinTextAtUpgradeScreen.text = "";
+				InfiniteImageAtPlayArea.SetActive(true);
+			}
 		}
 	}
 	void GetCurrentLevelNo(){
