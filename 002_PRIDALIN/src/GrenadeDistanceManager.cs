@@ -53,6 +53,7 @@ public class GrenadeDistanceManager : MonoBehaviour {
             AllGroundedZombies[i].SendMessage("ShowZombieExplosion");
             AllGroundedZombies.Remove(AllGroundedZombies[i]);
             DistanceFromEachZombie.Remove(DistanceFromEachZombie[i]);
+            i--;
           }
         }
       }
