@@ -176,7 +176,7 @@ public class PowerController : MonoBehaviour
 	{
 	Animation2D.StopAndRemoveAllAnimations(transform);
 	transform.localPosition=PowerSpawnPosition.transform.localPosition;
-	CancelInvoke("PowerDropDownAnimation");
+	CancelInvoke("PowerComes");
 	}
 	
 	/// <summary>
