@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 /// <summary>
 /// Editor helper that appends the local position and scale as "x,y,z#x,y,z" lines to the weapon
@@ -22,10 +23,9 @@ public class WeaponSetter : MonoBehaviour {
 			Position = transform.localPosition;
 			Scale = transform.localScale;
 
-			// The number format follows the current culture, so the decimal separator can vary
-			// between machines.
-			string StrPos = Position.x.ToString() + "," + Position.y.ToString() + "," + Position.z.ToString();
-			string StrScal = Scale.x.ToString() + "," + Scale.y.ToString() + "," + Scale.z.ToString();
+			// Invariant culture: the decimal separator is always a period.
+			string StrPos = Position.x.ToString(CultureInfo.InvariantCulture) + "," + Position.y.ToString(CultureInfo.InvariantCulture) + "," + Position.z.ToString(CultureInfo.InvariantCulture);
+			string StrScal = Scale.x.ToString(CultureInfo.InvariantCulture) + "," + Scale.y.ToString(CultureInfo.InvariantCulture) + "," + Scale.z.ToString(CultureInfo.InvariantCulture);
 
 			string StrPosScal = StrPos+"#"+StrScal+"\n";
 
