@@ -448,9 +448,8 @@ public class WeaponUpgradeProperty : MonoBehaviour
 			
 			gunProp.Upgrade_Prop[Index].CurrentUpgradNo++;
 			
-			// Save is delayed 0.9 s; quitting sooner loses this upgrade though the coins are
-			// already saved.
-			Invoke("SaveUpgrededData",0.9f);
+			// The upgrade is saved at once.
+			SaveUpgrededData();
 			
 			CheckUpgradeAwailibity();
 			
