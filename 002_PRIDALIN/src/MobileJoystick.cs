@@ -81,7 +81,7 @@ public class MobileJoystick : MonoBehaviour {
 	}
 
 	void SetMovementAnchor(Vector3 newPos){
-		JoyStickPosition = JoyStickCam.ScreenToWorldPoint(PRIDALIN.InputX.mousePosition);
+		JoyStickPosition = JoyStickCam.ScreenToWorldPoint(newPos);
 		transform.localPosition = JoyStickPosition;
 		movementbg.transform.localPosition = movementjoystick.transform.localPosition = new Vector3(newPos.x/Screen.width, newPos.y/Screen.height,0);
 		position = Vector2.zero;
