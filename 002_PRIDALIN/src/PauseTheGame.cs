@@ -36,6 +36,7 @@ public class PauseTheGame : MonoBehaviour
 		// Shooting stays blocked from the moment of pause until the resume animation has fully
 		// finished.
 		ShooterZombieController.CanRestartShooting = false;
+		CancelInvoke("ResumeShooterZombiesShooting");
 		// MainButtons, MainButtonsTarget and ButtonsInitials are paired by index and must be at
 		// least as long as MainButtons.
 		for(int i=0;i<MainButtons.Length;i++)
