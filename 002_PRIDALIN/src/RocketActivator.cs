@@ -69,6 +69,7 @@ public class RocketActivator : MonoBehaviour
 							AllGroundedZombies.Remove(AllGroundedZombies[i]);
 							DistanceFromEachZombie.Remove(DistanceFromEachZombie[i]);
 							StopRocketOnFinish();
+							break;
 						}
 				}
 			}
