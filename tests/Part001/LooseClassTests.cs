@@ -10,7 +10,7 @@ using Xunit;
 
 public class LooseClassTests : Part001Test {
 
-    [Fact] // T13
+    [Fact]
     public void TheHandler_StartsNoServerOffItsOwnAccount() {
         string cwd = Directory.GetCurrentDirectory();
         string temp = Directory.CreateTempSubdirectory("thehandler").FullName;
@@ -101,7 +101,7 @@ public class LooseClassTests : Part001Test {
         }
     }
 
-    [Fact] // T14
+    [Fact]
     public void Analytics_ParameterStrings() {
         Assert.Equal("5(Menu*Open)(3)", new GAEvent(new GALevel("Main"), "Menu", "Open", null, 3, false).ToUrlParamString());
         Assert.Equal("5(Menu*Open*a%20b)(0)", new GAEvent(null, "Menu", "Open", "a b", 0, false).ToUrlParamString());
@@ -122,7 +122,7 @@ public class LooseClassTests : Part001Test {
         Assert.Throws<ArgumentNullException>(() => new GAPurchaseItem(null, "b", null, 1, 1).ToParamHashtable());
     }
 
-    [Fact] // T15
+    [Fact]
     public void DataEnvelop_SerializesItsFields() {
         DataEnvelop envelop = new DataEnvelop();
         envelop.gameID = "zombie";
@@ -134,7 +134,7 @@ public class LooseClassTests : Part001Test {
         Assert.Equal(new byte[] { 1, 2 }, json.GetProperty("data").GetBytesFromBase64());
     }
 
-    [Fact] // T16
+    [Fact]
     public void SQLiteManager_HandsOutOneWrapperPerName_AndOutlivesSceneLoads() {
         GameObject existing = new GameObject("SQLiteManager");
         SQLiteManager manager = SQLiteManager.Instance;

@@ -7,7 +7,7 @@ using Xunit;
 
 public class ToolkitTests : Part001Test {
 
-    [Fact] // T1
+    [Fact]
     public void Tween_MovesAlongTheCurve_PingPongs_Stops_AndPoolsItsControllers() {
         Animation2D.CacheAnimation2D(2);
         PRIDALINAnimationCurve linear = Resources.Load<TextAsset>("PRIDALINData/AnimationData/Linear").text.DecodePRIDALINCurve();
@@ -38,7 +38,7 @@ public class ToolkitTests : Part001Test {
         Assert.All(again, g => Assert.InRange(g.transform.localPosition.y, 1f, 3f));
     }
 
-    [Fact] // T2
+    [Fact]
     public void Localization_TranslatesTheTagWrappedText_FollowsLanguageChanges_AndWraps() {
         EngineHost.SetResourceFolders(Path.Combine(Root, "001_PRIDALIN", "Resources"), TestResources);
         EngineHost.SetLanguage(SystemLanguage.French);
@@ -68,7 +68,7 @@ public class ToolkitTests : Part001Test {
         Assert.Equal("Touchez pour \ncontinuer maintenant", note.GetComponent<TextMesh>().text);
     }
 
-    [Fact] // T3
+    [Fact]
     public void Hud_ShowsItsStatus_BlocksInput_AndHidesAfterThreeSeconds() {
         RegisterHud();
         PRIDALINHud hud = PRIDALINHud.Instance;
@@ -100,7 +100,7 @@ public class ToolkitTests : Part001Test {
         Assert.False(InputX.GetMouseButton(0));
     }
 
-    [Fact] // T4
+    [Fact]
     public void Drag_PressedObjectFollowsThePointer_UntilReleased() {
         MakeCamera();
         GameObject box = MakeBox("Box", Vector3.zero);
@@ -141,7 +141,7 @@ public class ToolkitTests : Part001Test {
         Assert.Contains(EngineHost.Logs, l => l.Contains("Drag2DRectNormalized must be normalized"));
     }
 
-    [Fact] // T5
+    [Fact]
     public void PinchAndTwist_ScaleAndRotateTheTouchedObject_UnlessInputIsOff() {
         MakeCamera();
         GameObject box = MakeBox("Box", Vector3.zero);
@@ -162,7 +162,7 @@ public class ToolkitTests : Part001Test {
         Assert.Equal(scale, box.transform.localScale);
     }
 
-    [Fact] // T6
+    [Fact]
     public void Zoom_MovesTheOrthographicCameraToItsTargetOverTheTime() {
         Camera cam = MakeCamera();
         cam.DoZoom(3, new Vector3(2, 1, 0), 1f);
@@ -180,7 +180,7 @@ public class ToolkitTests : Part001Test {
         Assert.Equal(1f, cam.orthographicSize, 2);
     }
 
-    [Fact] // T7
+    [Fact]
     public void PaintView_StampsTheBrushAlongThePointerPath_RedToBlue_AndClears() {
         PRIDALINPaintView paint = new GameObject("Paint").AddComponent<PRIDALINPaintView>();
         paint.PaintViewColor = new Material(Shader.Find("Unlit/Transparent"));
@@ -214,7 +214,7 @@ public class ToolkitTests : Part001Test {
         return pixel.GetPixel(0, 0);
     }
 
-    [Fact] // T8
+    [Fact]
     public void ScrollView_DragsWithinItsLimits_BouncesBack_AndTellsItsDelegateOfClicks() {
         ClickRecorder recorder;
         PRIDALINScrollView view = BuildScrollView(out recorder);
@@ -258,7 +258,7 @@ public class ToolkitTests : Part001Test {
         Assert.Contains(EngineHost.Logs, l => l.EndsWith("You are not allowed to use AddForeGroundColliders"));
     }
 
-    [Fact] // T9
+    [Fact]
     public void TextureAtlas_PacksTheTextures_RemapsUVs_AndBakesTheScale() {
         GameObject parent = new GameObject("Parent");
         MeshFilter a = AtlasMesh("A", 64, parent.transform, new Vector3(2, 3, 1));
@@ -292,7 +292,7 @@ public class ToolkitTests : Part001Test {
         return filter;
     }
 
-    [Fact] // T10
+    [Fact]
     public void ScreenHelpers_IdealRatioFromResource_RectOfAQuad_ScreenShot_AndButtonAnchors() {
         Assert.Equal(4f / 3f, UI.idealAspectRatio, 4);
         Camera cam = MakeCamera();
@@ -312,7 +312,7 @@ public class ToolkitTests : Part001Test {
         Assert.Equal(5 * (16f / 9f - 4f / 3f), button.transform.position.x, 3);
     }
 
-    [Fact] // T11
+    [Fact]
     public void Threads_DispatchedActionsRunOnTheMainLoop_AndThreadEndCallsBack() {
         bool ran = false, ended = false;
         ThreadManagerMonobehaviour.ListOfDispatchedMethods.Add(() => ran = true);
@@ -342,7 +342,7 @@ public class ToolkitTests : Part001Test {
         Assert.Equal(1f, TimeX.timeScale[7]);
     }
 
-    [Fact] // T12
+    [Fact]
     public void BugReport_OpensAfterFourFingersForASecond_AndTellsOfOpenAndClose() {
         string events = "";
         new GameObject("Listener").AddComponent<BugReportListener>();

@@ -3,7 +3,7 @@ using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the game's jobs rest on, and their error paths.</summary>
+/// <summary>The rules the game rests on, and their error paths.</summary>
 public class Part002RuleTests : GameScene {
 
     [Fact]

@@ -16,7 +16,7 @@ public class ScreensTests : GameScene {
     }
 
     [Fact]
-    public void G9_PanelsCloseUpgradeScreenPlaysCountdownAndLoadingLeads() {
+    public void PanelsCloseUpgradeScreenPlaysCountdownAndLoadingLeads() {
         Application.LoadLevel(1);
         EngineHost.Step();
         SplashScreenManager ssm = SplashScreenManager.Instance;
@@ -79,7 +79,7 @@ public class ScreensTests : GameScene {
     }
 
     [Fact]
-    public void G11_APackPressedInTheShownShopAsksTheStore_WhichAnswersUnpaidAndGrantsNothing() {
+    public void APackPressedInTheShownShopAsksTheStore_WhichAnswersUnpaidAndGrantsNothing() {
         LoadGame();
         EngineHost.RunSeconds(1f);
         Press("2Button_Shop");
@@ -96,7 +96,7 @@ public class ScreensTests : GameScene {
     }
 
     [Fact]
-    public void G14_MoreButtonShowsThePromotionAlert_NoClosesIt_YesOpensItsUrl() {
+    public void MoreButtonShowsThePromotionAlert_NoClosesIt_YesOpensItsUrl() {
         Application.LoadLevel(0);
         EngineHost.RunSeconds(1.5f);
         PRIDALINStartAlert alert = PRIDALINStartAlert.Instance;

@@ -6,9 +6,9 @@ using StoreBilling;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G12, G13 and the rules of G11–G14: the shop's purchases through the store stand-in, the ads on the
-/// bridge stand-in, the exit dialogs and the promotion alert, each in a scene built as the game's screens join
-/// them. The G11 and G14 tests run on the start's scenes (ScreensTests).</summary>
+/// <summary>The shop's purchases through the store stand-in, the ads on the bridge stand-in, the exit dialogs
+/// and the promotion alert, each in a scene built as the game's screens join them. A shop purchase and the promotion alert
+/// are also run on the start's scenes (ScreensTests).</summary>
 public class ShopTests : Part001Test {
 
     static readonly string[] Ids = { "coins10000", "coins40000", "coins100000", "coins220000", "fullversion" };
@@ -169,7 +169,7 @@ public class ShopTests : Part001Test {
         Assert.False(PRIDALINAdManager.isAdRemoved);
     }
 
-    [Fact] // G12
+    [Fact]
     public void Ads_SetUpOnce_BannerFollowsTheBugReporter_UpgradeScreenShowsAnInterstitial() {
         PRIDALINAdManager manager = new GameObject("A").AddComponent<PRIDALINAdManager>();
         new GameObject("B").AddComponent<PRIDALINAdManager>();
@@ -224,7 +224,7 @@ public class ShopTests : Part001Test {
         return q;
     }
 
-    [Fact] // G13
+    [Fact]
     public void ExitDialog_ShowsAfter3s_CancelHidesIt_OkQuits() {
         PRIDALINAdsScreen screen = MakeDialog();
         GameObject ok = screen.buttons[0].BtnObj, cancel = screen.buttons[1].BtnObj;

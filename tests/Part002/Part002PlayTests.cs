@@ -3,11 +3,12 @@ using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game's jobs G1–G8, G10, G15 and G16, each played in the game scene.</summary>
-public class Part002JobTests : GameScene {
+/// <summary>The game played in the game scene: levels, coins, upgrades, shooting, pause, powers, zombies, sound,
+/// joystick and effects.</summary>
+public class Part002PlayTests : GameScene {
 
     [Fact]
-    public void G1_LevelIsLoadedPlayedToItsKillLimitAndCompleted() {
+    public void LevelIsLoadedPlayedToItsKillLimitAndCompleted() {
         LoadGame();
         StartPlay();
         Assert.Equal("1@5@WalkingZombies", LM.CurrentLevelFullString);
@@ -40,7 +41,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G2_CoinsAndPointsAreLoadedShownIncreasedAndSaved() {
+    public void CoinsAndPointsAreLoadedShownIncreasedAndSaved() {
         PlayerPrefsX.SetInt("CollectedCoins", 50);
         PlayerPrefsX.SetInt("TotalEarnedPoints", 7);
         LoadGame();
@@ -68,7 +69,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G3_UpgradeIsBoughtSavedAndLoadedBack() {
+    public void UpgradeIsBoughtSavedAndLoadedBack() {
         PlayerPrefsX.SetInt("CollectedCoins", 500);
         LoadGame();
         GameObject health = WUP.GPP[0].UpgradeButton;
@@ -97,7 +98,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G4_SavedUpgradesAreAppliedInPlay() {
+    public void SavedUpgradesAreAppliedInPlay() {
         SaveUpgrades(2, 1, 3, 4, 2, 3, 4, 1, 1, 2, 1, 1);
         LoadGame();
         StartPlay();
@@ -133,7 +134,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G5_FiringSpendsAmmoHitsKillsAndReloads() {
+    public void FiringSpendsAmmoHitsKillsAndReloads() {
         LoadGame();
         StartPlay();
         HoldZombies();
@@ -183,7 +184,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G6_PauseResumeAndExitToTheMenu() {
+    public void PauseResumeAndExitToTheMenu() {
         LoadGame();
         StartPlay();
         ZombieController z = Place(5);
@@ -225,7 +226,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G7_APowerDropsOnItsTimerAndIsPickedUp() {
+    public void APowerDropsOnItsTimerAndIsPickedUp() {
         LoadGame();
         RandomNumberController rnc = Powers["6SheildPower"].RNC;
         rnc.min = 1;
@@ -255,7 +256,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G8_ZombiesWalkAttackShootAndKillThePlayer() {
+    public void ZombiesWalkAttackShootAndKillThePlayer() {
         PlayerPrefsX.SetInt("CompletedLevels", 22);
         LoadGame();
         StartPlay();
@@ -304,7 +305,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G10_SoundsTheirThrottlesAndTheSoundButton() {
+    public void SoundsTheirThrottlesAndTheSoundButton() {
         LoadGame();
         VocalPlayer vocal = new GameObject("Title").AddComponent<VocalPlayer>();
         vocal.gameObject.AddComponent<BoxCollider>();
@@ -342,7 +343,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G15_JoystickMovesAndTurnsThePlayer() {
+    public void JoystickMovesAndTurnsThePlayer() {
         LoadGame();
         StartPlay();
         HoldZombies();
@@ -376,7 +377,7 @@ public class Part002JobTests : GameScene {
     }
 
     [Fact]
-    public void G16_EffectsOfShotsKillsAndPowers() {
+    public void EffectsOfShotsKillsAndPowers() {
         LoadGame();
         StartPlay();
         HoldZombies();
