@@ -8,8 +8,8 @@ using System.IO;
 public class GoogleTranslaterDataMining : MonoBehaviour {
 
 	public TextAsset sourceOfAllData;
-	private string start = "<div dir=\"ltr\" class=\"t0\">";
-	private string start2 = "<div dir=\"rtl\" class=\"t0\">";
+	private string ltrStartMarker = "<div dir=\"ltr\" class=\"t0\">";
+	private string rtlStartMarker = "<div dir=\"rtl\" class=\"t0\">";
 	private string dataSource = "Hello World";
 
 	private void Start()
@@ -28,37 +28,37 @@ public class GoogleTranslaterDataMining : MonoBehaviour {
 				continue;
 
 			// This order sets the line order of each output file: line 1 is es, line 7 is ru.
-			string[] inputLanguages = new string[7] {"es","ar","zh-CN","zh-TW","fr","ja","ru"};
-			string[] translations = new string[inputLanguages.Length];
+			string[] targetLanguages = new string[7] {"es","ar","zh-CN","zh-TW","fr","ja","ru"};
+			string[] translations = new string[targetLanguages.Length];
 
-			for (int t = 0; t < inputLanguages.Length; t++) {
-				string url = "http://translate.google.co.in/m?hl=en&sl=auto&tl=" + inputLanguages[t] + "&ie=UTF-8&prev=_m&q=" + System.Uri.EscapeDataString(dataSource);
+			for (int t = 0; t < targetLanguages.Length; t++) {
+				string url = "http://translate.google.co.in/m?hl=en&sl=auto&tl=" + targetLanguages[t] + "&ie=UTF-8&prev=_m&q=" + System.Uri.EscapeDataString(dataSource);
 				WWW www = new WWW (url);
 				
 				while (!www.isDone);
 				
-				string str = ExtractTranslatedData(www.text);
+				string translation = ExtractTranslatedData(www.text);
 
 				if (t == 8){
 					int index = 0;
 					string chineseString = "";
-					while (index < str.Length) {
-						char num1 = str[index+2];
-						char num2 = str[index+3];
-						char num3 = str[index+4];
-						char num4 = str[index+5];
+					while (index < translation.Length) {
+						char thousandsDigit = translation[index+2];
+						char hundredsDigit = translation[index+3];
+						char tensDigit = translation[index+4];
+						char onesDigit = translation[index+5];
 						index += 7;
-						int total = (int.Parse(num1.ToString()) * 1000) + (int.Parse(num2.ToString()) * 100) + (int.Parse(num3.ToString()) * 10) + (int.Parse(num4.ToString()));
+						int total = (int.Parse(thousandsDigit.ToString()) * 1000) + (int.Parse(hundredsDigit.ToString()) * 100) + (int.Parse(tensDigit.ToString()) * 10) + (int.Parse(onesDigit.ToString()));
 						
 						chineseString = chineseString + ((char)total).ToString();
 					}
 					
-					str = chineseString;
+					translation = chineseString;
 				}
 				
-				str = this.ConvertSpecialCharcters(str);
+				translation = this.ConvertSpecialCharcters(translation);
 				
-				translations[t] = str;
+				translations[t] = translation;
 			}
 
 			if(!Directory.Exists(@"Assets/Resources/PRIDALIN/PRIDALINLocalization/"))
@@ -83,13 +83,13 @@ public class GoogleTranslaterDataMining : MonoBehaviour {
 
 	private string ExtractTranslatedData(string webData)
 	{
-		// Both markers have the same length, so start.Length skips either one.
-		int startIndex = webData.IndexOf(start);
+		// Both markers have the same length, so ltrStartMarker.Length skips either one.
+		int startIndex = webData.IndexOf(ltrStartMarker);
 		
 		if (startIndex == -1)
-			startIndex = webData.IndexOf(start2);
+			startIndex = webData.IndexOf(rtlStartMarker);
 
-		string substring = webData.Substring(startIndex + start.Length);
+		string substring = webData.Substring(startIndex + ltrStartMarker.Length);
 		string data = "";
 			        
 		int i = 0;

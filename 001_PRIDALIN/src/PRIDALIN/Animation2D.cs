@@ -23,9 +23,8 @@ namespace PRIDALIN
 			TextAsset[] tAssets = Resources.LoadAll<TextAsset>("PRIDALINData/AnimationData");
 			for (int i = 0; i < tAssets.Length; i++)
 			{
-				string _data = tAssets[i].text;
-				PRIDALINAnimationCurve aaCurve = _data.DecodePRIDALINCurve();
-				predefinedCurves.Add(tAssets[i].name, aaCurve);
+				PRIDALINAnimationCurve curve = tAssets[i].text.DecodePRIDALINCurve();
+				predefinedCurves.Add(tAssets[i].name, curve);
 				Resources.UnloadAsset(tAssets[i]);
 			}
 		}

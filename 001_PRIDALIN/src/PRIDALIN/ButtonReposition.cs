@@ -22,12 +22,12 @@ namespace PRIDALIN
 			}
 			this.transform.position = GetScreenRepositionVector(this.transform.position, this.horizontalAnchor);
 		}
-		public static Vector3 GetScreenRepositionVector (Vector3 sr, ButtonX.HorizontalAnchor _horizontalAnchor)
+		public static Vector3 GetScreenRepositionVector (Vector3 position, ButtonX.HorizontalAnchor _horizontalAnchor)
 		{
 			// Shifts X by 5 world units per unit of aspect difference times the anchor's integer
 			// value; with Center at 0 there is no shift. An anchor value of 1 with a 1.5
 			// difference in ratio gives a 7.5 unit shift.
-			return sr + (Vector3.right * 5 * (int)_horizontalAnchor * (UI.idealAspectRatio - UI.aspectRatio));
+			return position + (Vector3.right * 5 * (int)_horizontalAnchor * (UI.idealAspectRatio - UI.aspectRatio));
 		}
 	}
 }

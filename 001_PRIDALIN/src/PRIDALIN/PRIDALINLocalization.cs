@@ -36,8 +36,8 @@ public class PRIDALINLocalization : MonoBehaviour {
 	}
 
 	private void SetTextOfLocalLanguange() {
-		string otherChar = "";
-		string otherCharEnd = "";
+		string openingTag = "";
+		string closingTag = "";
 
 		string targetValue = defaultValue;
 		string defaultValueIntact = defaultValue;
@@ -52,10 +52,10 @@ public class PRIDALINLocalization : MonoBehaviour {
 			// Expects a '>' after the first '<' and a '<' after the inner text; the Contains check
 			// only makes the closing tag likely.
 			do {
-				otherChar += defaultValueIntact[curLetter].ToString();
+				openingTag += defaultValueIntact[curLetter].ToString();
 				curLetter ++;
 			} while(defaultValueIntact[curLetter] != '>');
-			otherChar += ">";
+			openingTag += ">";
 			curLetter ++;
 
 			targetValue = "";
@@ -67,12 +67,12 @@ public class PRIDALINLocalization : MonoBehaviour {
 
 			for(; curLetter < defaultValueIntact.Length; curLetter ++)
 			{
-				otherCharEnd += defaultValueIntact[curLetter].ToString();
+				closingTag += defaultValueIntact[curLetter].ToString();
 			}
 
 		}
 
-		txtMesh.text = otherChar + PRIDALINLocalizationController.Instance.TranslateIfAvailable(targetValue) + otherCharEnd;
+		txtMesh.text = openingTag + PRIDALINLocalizationController.Instance.TranslateIfAvailable(targetValue) + closingTag;
 
 		if (doArrangeTextByCanvasLength) {
 			SetText();

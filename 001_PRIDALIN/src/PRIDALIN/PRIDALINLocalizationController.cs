@@ -89,8 +89,7 @@ public class PRIDALINLocalizationController : MonoBehaviour {
     void CacheDataIfNotIfHad() {
 		if (!_DataCached) {
 			_DataCached = true;
-            string PRIDALINLocalizationFolder = "PRIDALIN/PRIDALINLocalization";
-			TextAsset[] txtAssets = Resources.LoadAll<TextAsset>(PRIDALINLocalizationFolder);
+			TextAsset[] txtAssets = Resources.LoadAll<TextAsset>("PRIDALIN/PRIDALINLocalization");
 			for(int txtPos = 0; txtPos < txtAssets.Length; txtPos ++) {
 				// The file name is the English key and each line is one translation; a duplicate
 				// name throws here.

@@ -45,7 +45,7 @@ public class PRIDALINPaintView : MonoBehaviour {
     }
 
 	[HideInInspector]
-	public float BrushSizeNormalizedToScreenHeight = 0;
+	public float BrushSizeInPixels = 0;
 	public float _BrushSizeNormalizedToScreenHeight = 0.2f;
 	float MinOfTextureToDraw = 2;
 
@@ -54,7 +54,7 @@ public class PRIDALINPaintView : MonoBehaviour {
 	void Start() {
 		MinOfTextureToDraw = 0.5f;
 		// Brush size in pixels, for example 0.2 of a 1080-high screen gives 216.
-		BrushSizeNormalizedToScreenHeight = _BrushSizeNormalizedToScreenHeight * Screen.height;
+		BrushSizeInPixels = _BrushSizeNormalizedToScreenHeight * Screen.height;
 		// Square texture sized by the larger screen side so either orientation fits.
 		renderTexSize = (int)Mathf.Max(UI.screenHeight, UI.screenWidth);
         PaintViewRenderTex = new RenderTexture(renderTexSize, renderTexSize, 24, RenderTextureFormat.ARGB32);
@@ -92,20 +92,17 @@ public class PRIDALINPaintView : MonoBehaviour {
             
 			if(LastPointExist == false) {
                 ProcessColor();
-                Rect r = GetRect(newPos);
-                Graphics.DrawTexture(r, DrawBrush, PaintViewColor);
+                Graphics.DrawTexture(GetRect(newPos), DrawBrush, PaintViewColor);
 			} else {
 				Vector2 oldPos = LastPoint;
-                Vector2 newpos = newPos;
-                Vector2 dif = (newpos - oldPos).normalized;
+                Vector2 dif = (newPos - oldPos).normalized;
                 Vector2 fPos = oldPos;
                 // Stamps every MinOfTextureToDraw pixels from the last point toward the new one so
                 // fast strokes stay continuous.
-                while (Vector2.Distance(fPos, newpos) > MinOfTextureToDraw) {
+                while (Vector2.Distance(fPos, newPos) > MinOfTextureToDraw) {
                     fPos += MinOfTextureToDraw * dif;
                     ProcessColor();
-                    Rect r = GetRect(fPos);
-                    Graphics.DrawTexture(r, DrawBrush, PaintViewColor);
+                    Graphics.DrawTexture(GetRect(fPos), DrawBrush, PaintViewColor);
                 }
 			}
 
@@ -168,8 +165,7 @@ public class PRIDALINPaintView : MonoBehaviour {
     Rect GetRect(Vector2 newPos) {
 		// Maps screen position into the square texture and centres the brush on it; for example x
 		// 540 on a 1080-wide screen with a 1920 texture gives a centre of 960.
-		Rect retVal = new Rect(newPos.x/Screen.width*renderTexSize-BrushSizeNormalizedToScreenHeight*0.5f, newPos.y/Screen.height*renderTexSize-BrushSizeNormalizedToScreenHeight*0.5f, BrushSizeNormalizedToScreenHeight, BrushSizeNormalizedToScreenHeight);
-		return retVal;
+		return new Rect(newPos.x/Screen.width*renderTexSize-BrushSizeInPixels*0.5f, newPos.y/Screen.height*renderTexSize-BrushSizeInPixels*0.5f, BrushSizeInPixels, BrushSizeInPixels);
 	}
 
 }
