@@ -89,14 +89,14 @@ public class PRIDALINAdsScreen : MonoBehaviour
 	/// </summary>
 	private void OnlyParentXScale(Transform p, float xScale)
 	{
-		Transform a = p.GetChild(0);
+		Transform firstChild = p.GetChild(0);
 		
-		a.parent = null;
+		firstChild.parent = null;
 			Vector3 s = p.localScale;
 			s.x = xScale;
 			
 			p.localScale = s;
-		a.parent = p;
+		firstChild.parent = p;
 	}
 	
 	public void ShowDialog(bool showBannerAdsAfterCancel)
@@ -175,10 +175,9 @@ public class PRIDALINAdsScreen : MonoBehaviour
 				lastCallBack = null;
 			}
 			
-		  	Vector3 S = PRIDALIN.InputX.mousePosition;
 	
 			RaycastHit hit;
-		       	if ( Physics.Raycast (assignedCamera.ScreenPointToRay(S), out hit, 100) )
+		       	if ( Physics.Raycast (assignedCamera.ScreenPointToRay(PRIDALIN.InputX.mousePosition), out hit, 100) )
 	        {
 				string HittedObj = hit.collider.name;						
 				// An action runs only when the press and the release hit the same collider name.
@@ -203,9 +202,8 @@ public class PRIDALINAdsScreen : MonoBehaviour
 		else if(Input.GetMouseButtonDown(0))
 		{
 			
-			Vector3 S = PRIDALIN.InputX.mousePosition;
 			RaycastHit hit;
-			if ( Physics.Raycast (assignedCamera.ScreenPointToRay(S), out hit, 100) )
+			if ( Physics.Raycast (assignedCamera.ScreenPointToRay(PRIDALIN.InputX.mousePosition), out hit, 100) )
        		{
 				string HittedObj = hit.collider.name;				
 				bool found = false;

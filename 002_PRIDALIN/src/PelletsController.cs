@@ -34,22 +34,22 @@ public class PelletsController : MonoBehaviour
 		CurrentActivePellets[0] = true;
 		// Re-invokes itself, so the flag is set again every RepeatInterval[0] seconds until
 		// cancelled; nothing here clears it.
-		Invoke ("ShowIncendiaryPellets",RepeatInterval[0]+0f);
+		Invoke ("ShowIncendiaryPellets",RepeatInterval[0]);
 	}
 	public void ShowIcePellets()
 	{
 		CurrentActivePellets[1] = true;
-		Invoke ("ShowIcePellets",RepeatInterval[1]+0f);
+		Invoke ("ShowIcePellets",RepeatInterval[1]);
 	}
 	public void ShowPoisonPellets()
 	{
 		CurrentActivePellets[2] = true;
-		Invoke ("ShowPoisonPellets",RepeatInterval[2]+0f);
+		Invoke ("ShowPoisonPellets",RepeatInterval[2]);
 	}
 	public void ShowHealingPellets()
 	{
 		CurrentActivePellets[3] = true;
-		Invoke ("ShowHealingPellets",RepeatInterval[3]+0f);
+		Invoke ("ShowHealingPellets",RepeatInterval[3]);
 	}
 
 	void Start()

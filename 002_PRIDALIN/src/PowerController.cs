@@ -25,7 +25,7 @@ public class PowerController : MonoBehaviour
 	public SoundManager SM;
 	public float RandomDelay;
 	public bool CanPowerDown=true;
-	public string PowerName;
+	public string PowerNumber;
 	public  PRIDALINAnimationCurve PowerDownCurve;
 	private float AnimLength=0.6f;
 	public LevelManager LM;
@@ -53,9 +53,8 @@ public class PowerController : MonoBehaviour
 		// Freez
 		else if(gameObject.name=="2FreezePower")
 		{
-			string ZombyPower="Freeze";
 			SM.PlayFreezeSound();
-			FindZombiesOnField(ZombyPower);
+			FindZombiesOnField("Freeze");
 			ResetPowerToSpawnPosition();
 		}
 		// GrenadeExplosion
@@ -89,8 +88,7 @@ public class PowerController : MonoBehaviour
 		// Radiation
 		else if(gameObject.name=="7RadiationPower")
 		{
-			string ZombyPower="Radiation";
-			FindZombiesOnField(ZombyPower);		
+			FindZombiesOnField("Radiation");		
 			SM.PlayRadiationSound();
 			ResetPowerToSpawnPosition();
 		}
@@ -118,10 +116,9 @@ public class PowerController : MonoBehaviour
 								{	
 									if(SecondChildZomby.tag=="Zombies")
 											{
-												Vector3 GetZombyLocation= SecondChildZomby.localPosition;
 												
 												// only zombies touching the ground are affected
-													if(GetZombyLocation.y==0)
+													if(SecondChildZomby.localPosition.y==0)
 														{
 																if(PowerName=="Radiation")
 																	{
@@ -191,9 +188,9 @@ public class PowerController : MonoBehaviour
 		if(gameObject.name!="1DollerPower(1)" && gameObject.name!="1DollerPower(2)" && gameObject.name!="1DollerPower(3)")
 		{
 		CancelInvoke("PowerComes");
-		PowerName=gameObject.name.Substring(0,1);
+		PowerNumber=gameObject.name.Substring(0,1);
 		
-		RandomDelay=RNC.UniqueRandomList[(int.Parse(PowerName)-1)];
+		RandomDelay=RNC.UniqueRandomList[(int.Parse(PowerNumber)-1)];
 		
 		Invoke("PowerComes",RandomDelay);
 		}

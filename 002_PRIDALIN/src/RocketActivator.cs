@@ -32,10 +32,9 @@ public class RocketActivator : MonoBehaviour
 							{	
 								if(SecondChildZomby.tag=="Zombies")
 										{
-											Vector3 GetZombyLocation= SecondChildZomby.localPosition;
 											
 											// zombies near the ground become rocket targets
-												if(GetZombyLocation.y<=1)
+												if(SecondChildZomby.localPosition.y<=1)
 													{		
 															AllGroundedZombies.Add(SecondChildZomby);
 															DistanceFromEachZombie.Add(50);
