@@ -23,10 +23,10 @@ public class GrenadeDistanceManager : MonoBehaviour {
   public void GetAllGroundedZombies() {
     AllGroundedZombies.Clear();
     DistanceFromEachZombie.Clear();
-    foreach(Transform ZombieLevel in ZombieRoot) {
-      if(ZombieLevel.tag == "ZombyTypes" && ZombieLevel.gameObject.activeSelf == true) {
+    foreach(Transform ZombieType in ZombieRoot) {
+      if(ZombieType.tag == "ZombyTypes" && ZombieType.gameObject.activeSelf == true) {
 
-        foreach (Transform ZombyVariant in ZombieLevel) {
+        foreach (Transform ZombyVariant in ZombieType) {
           if(ZombyVariant.tag == "Zombies") {
             if (ZombyVariant.localPosition.y <= 1f) {
               AllGroundedZombies.Add (ZombyVariant);

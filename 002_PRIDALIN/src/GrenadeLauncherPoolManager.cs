@@ -31,17 +31,15 @@ public class GrenadeLauncherPoolManager : MonoBehaviour {
       if(GrenedArray[i].activeSelf == false) {
         if(PC.isJump == true) {
           GrenadeTargetPosition = GrenadeSpawnPosition = PlayerReferencePosition.position;
-          Vector3 PlayerJumpReferencePositionLocal = PlayerJumpReferencePosition.position;
           // While jumping, the spawn height follows the jump reference plus 0.5.
-          GrenadeSpawnPosition.y = PlayerJumpReferencePositionLocal.y + 0.5f;
+          GrenadeSpawnPosition.y = PlayerJumpReferencePosition.position.y + 0.5f;
         }
         else {
           GrenadeTargetPosition = GrenadeSpawnPosition = PlayerReferencePosition.position;
         }
-        Vector3 PlayerReferencePositionLocal = RefDirection.localScale;
         // If RefDirection's x scale is under 1, the target lies 8 units to the right, otherwise 8
         // to the left. Either way it lands at y -2.
-        if(PlayerReferencePositionLocal.x < 1f) {
+        if(RefDirection.localScale.x < 1f) {
           GrenadeTargetPosition.x +=8f;
           GrenadeTargetPosition.y =-2f;
         }

@@ -25,8 +25,7 @@ public class GrenadeSingleExplosion : MonoBehaviour {
     this.Invoke("StopRotation",Delay);
     // Degrees per second used by the Rotate call in Update.
     RotationSpeed = Random.Range(600f,900f);
-    float Added = Random.Range(1f, 1.5f);
-    Delay = Delay + Added;
+    Delay = Delay + Random.Range(1f, 1.5f);
     this.Invoke("ShowExplosion",Delay);
   }
 

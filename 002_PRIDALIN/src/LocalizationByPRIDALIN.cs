@@ -19,8 +19,7 @@ public class LocalizationByPRIDALIN : MonoBehaviour
 	void Start () 
 	{
 		SysLang = Application.systemLanguage.ToString();
-		string theText      = "Hello World";
-		string changedText  = theText.TranslateIfAvailable();
+		string changedText  = "Hello World".TranslateIfAvailable();
 
 	
 	}

@@ -34,7 +34,7 @@ public class MissileLauncher : MonoBehaviour
 		for(int i=0;i<Missiles.Length;i++)
 		{
 			Missiles[i].GetComponent<Renderer>().enabled = true;
-			Animation2D.DoAnimate(Missiles[i].transform,MissilesTarget[i].transform.localPosition,Animation2D.AnimationMode.LocalPosition,false,Delays[i],DownCurve,0.7f,new Vector3(0,1,0));
+			Animation2D.DoAnimate(Missiles[i].transform,MissilesTarget[i].transform.localPosition,Animation2D.AnimationMode.LocalPosition,false,Delays[i],DownCurve,LengthTime,new Vector3(0,1,0));
 			// Each explosion fires when its missile lands: its delay plus the 0.7-second fall,
 			// e.g. delay 0.5 gives 1.2 seconds.
 			NewDelay = Delays[i]+LengthTime;

@@ -70,9 +70,9 @@ public class MobileJoystick : MonoBehaviour {
 	/// </summary>
 	Vector3 LimitJoystickPosition(Vector3 anchor, Vector3 downPosition){
 		if(Vector3.Distance(anchor, downPosition) > max){
-			var dis = downPosition - anchor;
-			dis.Normalize();
-			return dis * max + anchor;
+			var direction = downPosition - anchor;
+			direction.Normalize();
+			return direction * max + anchor;
 		}
 		return downPosition;
 	}

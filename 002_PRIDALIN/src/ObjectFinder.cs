@@ -27,10 +27,10 @@ public class ObjectFinder : MonoBehaviour {
 			if(LevelNoAtUpgradeScreen == null){
 				// FindObjectsOfType returns only active objects, so inactive ones are never found;
 				// if several share the name, the last one wins.
-				foreach (GameObject x in FindObjectsOfType(typeof(GameObject)))
+				foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
 				{
-				if(x.name == "LevelTextUpgrade"){
-					LevelNoAtUpgradeScreen = x.GetComponent<TextMesh>();
+				if(go.name == "LevelTextUpgrade"){
+					LevelNoAtUpgradeScreen = go.GetComponent<TextMesh>();
 					}
 				}
 			}
@@ -38,26 +38,26 @@ public class ObjectFinder : MonoBehaviour {
  		// FINDING THE TOTAL EARNED AMOUNT OF COIN TEXT
  
 		if(EarnedCoinAtSplashScreen == null){
-			foreach (GameObject x in FindObjectsOfType(typeof(GameObject)))
+			foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
 			{
-				if(x.name == "PointTextAtMainScreen"){
+				if(go.name == "PointTextAtMainScreen"){
 					// The coin text is filled only when first found and is not refreshed
 					// afterwards.
-					EarnedCoinAtSplashScreen = x.GetComponent<TextMesh>();
-					int NewPoint =0;
- 					PlayerPrefsX.GetInt("TotalEarnedPoints",out NewPoint);
+					EarnedCoinAtSplashScreen = go.GetComponent<TextMesh>();
+					int TotalEarnedPoints =0;
+ 					PlayerPrefsX.GetInt("TotalEarnedPoints",out TotalEarnedPoints);
 
 
-					EarnedCoinAtSplashScreen.text = NewPoint.ToString();
+					EarnedCoinAtSplashScreen.text = TotalEarnedPoints.ToString();
  				}
 			}
 		}	
 
 		if(SoundButtonAtSplashScreen == null){
-			foreach (GameObject x in FindObjectsOfType(typeof(GameObject)))
+			foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
 			{
-				if(x.name == "SoundLableMainScreen"){
-				 	SoundButtonAtSplashScreen = x;
+				if(go.name == "SoundLableMainScreen"){
+				 	SoundButtonAtSplashScreen = go;
 
 
 				}

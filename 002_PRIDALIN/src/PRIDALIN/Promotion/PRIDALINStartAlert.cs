@@ -163,12 +163,8 @@ namespace PRIDALIN.Promotion
             Title.text = alertdata.gameName;
             No.text =alertData.buttonNoText;
             Yes.text =alertData.buttonYesText;
-
-            String a = "PRIDALINStartAlert_No_Btn";
-            String b = "PRIDALINStartAlert_Yes_Btn";
-
-            No.name = a;
-            Yes.name = b;
+            No.name = "PRIDALINStartAlert_No_Btn";
+            Yes.name = "PRIDALINStartAlert_Yes_Btn";
 
             Debug.Log ("Alert message : " + alertdata.backGroundMessage);
 
@@ -240,33 +236,33 @@ namespace PRIDALIN.Promotion
         /// </summary>
         public void SetText(TextMesh txtMesh, float TextMaxLength)
         {
-            String Title = txtMesh.text.ToString();
-            String[] arrayLINE = Title.Split(' ');
+            String CurrentText = txtMesh.text;
+            String[] Words = CurrentText.Split(' ');
             string FinalTextMessage = string.Empty;
-            for (int i = 0; i < arrayLINE.Length; i++)
+            for (int i = 0; i < Words.Length; i++)
             {
-                string STRTem = arrayLINE[i].Trim();
+                string Word = Words[i].Trim();
                 if (i == 0)
                 {
-                    FinalTextMessage = arrayLINE[0];
-                    Title = FinalTextMessage;
-                    txtMesh.text = Title;
+                    FinalTextMessage = Words[0];
+                    CurrentText = FinalTextMessage;
+                    txtMesh.text = CurrentText;
 
                 }
                 if (i > 0)
                 {
-                    FinalTextMessage = FinalTextMessage + " " + STRTem;
-                    Title = FinalTextMessage;
-                    txtMesh.text = Title;
+                    FinalTextMessage = FinalTextMessage + " " + Word;
+                    CurrentText = FinalTextMessage;
+                    txtMesh.text = CurrentText;
                 }
-                float TXTLength = txtMesh.GetComponent<Renderer>().bounds.size.x;
+                float TextWidth = txtMesh.GetComponent<Renderer>().bounds.size.x;
 
-                if (TXTLength > TextMaxLength)
+                if (TextWidth > TextMaxLength)
                 {
-                    FinalTextMessage = FinalTextMessage.Substring(0, FinalTextMessage.Length - STRTem.Length);
-                    FinalTextMessage += "\n" + STRTem;
-                    Title = FinalTextMessage;
-                    txtMesh.text = Title;
+                    FinalTextMessage = FinalTextMessage.Substring(0, FinalTextMessage.Length - Word.Length);
+                    FinalTextMessage += "\n" + Word;
+                    CurrentText = FinalTextMessage;
+                    txtMesh.text = CurrentText;
                 }
             }
         }
@@ -296,10 +292,10 @@ namespace PRIDALIN.Promotion
 
         int HexToInt(string hex)
         {
-            char FirstBit = hex[0];
-            char SecondBit = hex[1];
+            char HighDigit = hex[0];
+            char LowDigit = hex[1];
 
-            return (HexDigitToInt(FirstBit) * 16) + HexDigitToInt(SecondBit);
+            return (HexDigitToInt(HighDigit) * 16) + HexDigitToInt(LowDigit);
         }
 
         int HexDigitToInt(char hexChar)
