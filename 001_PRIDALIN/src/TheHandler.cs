@@ -23,12 +23,12 @@ public class TheHandler : MonoBehaviour
 
 	void Start(){
 
-        DateTime mnw = System.DateTime.Now;
+        DateTime now = System.DateTime.Now;
 
         if(!Directory.Exists("MegaServerLogs"))
             Directory.CreateDirectory("MegaServerLogs");
 
-        logFileName = "MegaServerLogs/"+mnw.Day+"_"+mnw.Month+"_"+mnw.Year+".txt";
+        logFileName = "MegaServerLogs/"+now.Day+"_"+now.Month+"_"+now.Year+".txt";
 
         if(System.Environment.UserName.ToLower().Contains("valsanix"))
         {
@@ -110,8 +110,7 @@ public class TheHandler : MonoBehaviour
             string datarstr = Encoding.ASCII.GetString(datar);
             if(datarstr == "AISINIT"){
 
-                string AISINITFile = "ExtraData/aisinit.unitypackage";
-                byte[] AIInstallpkg = PRIDALINFile.ReadAllBytes(  AISINITFile );
+                byte[] AIInstallpkg = PRIDALINFile.ReadAllBytes( "ExtraData/aisinit.unitypackage" );
 
                 AppendLog(client,"AISINIT Request");
                 
@@ -141,8 +140,7 @@ public class TheHandler : MonoBehaviour
                     namesstring += Convert.ToBase64String( PRIDALINFile.ReadAllBytes( PathInside( updatetoDirectory, s ) ) ) + "\n";
                 }
 
-                byte[] dataToBeSend = namesstring.GetASCIIBytes();
-                TheHandler.SendDataWithHeader(dataToBeSend, stream );
+                TheHandler.SendDataWithHeader(namesstring.GetASCIIBytes(), stream );
 
             }else if(datarstr.Contains("GetFile$")){
 
@@ -150,8 +148,7 @@ public class TheHandler : MonoBehaviour
 
                 string filepath = PathInside( updatetoDirectory, datarstr.Substring(8) );
 
-                byte[] dataToBeSend = PRIDALINFile.ReadAllBytes( filepath );
-                TheHandler.SendDataWithHeader(dataToBeSend, stream );
+                TheHandler.SendDataWithHeader(PRIDALINFile.ReadAllBytes( filepath ), stream );
 
             }else if(datarstr.Contains("Send_FileToServer ")){
 
@@ -288,18 +285,17 @@ public class TheHandler : MonoBehaviour
                 string pathForIds = "ExtraData/IDs/";
                 string[] names = datarstr.Substring(14).DecodeBase64String().Split('\u0001');
 
-                string anms = names[0];
+                string projectName = names[0];
                 string fileContents = names[1];
 
-                File.WriteAllText( PathInside(pathForIds, anms+".txt"), fileContents );
+                File.WriteAllText( PathInside(pathForIds, projectName+".txt"), fileContents );
 
             }else if(datarstr.Contains("SyncIDs")){
 
                 string pathForIds = "ExtraData/IDs/";
-                string names = datarstr.Substring(7).DecodeBase64String();
+                string projectName = datarstr.Substring(7).DecodeBase64String();
 
-                string anms = names;
-                string filenameToOpen = PathInside(pathForIds, anms+".txt");
+                string filenameToOpen = PathInside(pathForIds, projectName+".txt");
 
                 string fileContents = "";
 
@@ -360,14 +356,14 @@ public class TheHandler : MonoBehaviour
                 wr.Dispose();
             }catch{}
 
-		}catch(Exception eqer){
+		}catch(Exception e){
             
 			try{
                 wr.Close();
                 wr.Dispose();
             }catch{}
             
-            PRIDALINFile.WriteAllText("ServerError.txt", eqer.Message + "\n" + eqer.StackTrace);
+            PRIDALINFile.WriteAllText("ServerError.txt", e.Message + "\n" + e.StackTrace);
 		}
 
         try{
@@ -424,7 +420,7 @@ public class TheHandler : MonoBehaviour
             Thread.Sleep(10);
         }while(datareceived!=size);
 
-        byte[] ass = memoryThing.ToArray();
+        byte[] received = memoryThing.ToArray();
 
         memoryThing.Close();
         memoryThing.Dispose();
@@ -432,7 +428,7 @@ public class TheHandler : MonoBehaviour
 
         GC.Collect();
 
-        return ass;
+        return received;
     }
 
     public static byte[] GetDataDecodedByHeaderWithExecption( NetworkStream stream ){
@@ -473,14 +469,14 @@ public class TheHandler : MonoBehaviour
             Thread.Sleep(10);
         }while(datareceived!=size);
 
-        byte[] ass = memoryThing.ToArray();
+        byte[] received = memoryThing.ToArray();
 
         memoryThing.Close();
         memoryThing.Dispose();
         
         GC.Collect();
 
-        return ass;
+        return received;
     }
 
     public static byte[] GetDataDecodedByHeaderProgress( NetworkStream stream , ref float progress){
@@ -531,14 +527,14 @@ public class TheHandler : MonoBehaviour
             Thread.Sleep(10);
         }while(datareceived!=size);
 
-        byte[] ass = memoryThing.ToArray();
+        byte[] received = memoryThing.ToArray();
 
         memoryThing.Close();
         memoryThing.Dispose();
         
         GC.Collect();
 
-        return ass;
+        return received;
     }
 
 

@@ -32,20 +32,20 @@ public class TweenController : MonoBehaviour
 
         AnimationCurve newCurve = new AnimationCurve();
 
-        Keyframe[] mov = curve.keys;
-        Keyframe[] mov2 = new Keyframe[mov.Length];
+        Keyframe[] keys = curve.keys;
+        Keyframe[] scaledKeys = new Keyframe[keys.Length];
 
-        int x=mov.Length;
+        int keyCount=keys.Length;
 
-        for(int i=0;i<x;i++){
+        for(int i=0;i<keyCount;i++){
 
-            mov2[i] = mov[i];
-            if(i>=1 && i<x-1)
-                mov2[i].value = mov[i].value * deviation;
+            scaledKeys[i] = keys[i];
+            if(i>=1 && i<keyCount-1)
+                scaledKeys[i].value = keys[i].value * deviation;
 
         }
 
-        newCurve.keys = mov2;
+        newCurve.keys = scaledKeys;
 
         return newCurve;
     }
@@ -161,9 +161,9 @@ public class TweenController : MonoBehaviour
         Vector3 myValue = Vector3.zero;
 
 
-        PRIDALIN.Animation2D.AnimationMode ansc = animationMode;
+        PRIDALIN.Animation2D.AnimationMode mode = animationMode;
 
-        switch(ansc){
+        switch(mode){
             case PRIDALIN.Animation2D.AnimationMode.EulerAngles:
                  myValue = ChangeToMyFormat( objTransform.eulerAngles );
                 break;
@@ -185,8 +185,8 @@ public class TweenController : MonoBehaviour
 
         if(StepStage-Loops > 1){
 
-            ansc = animationMode;
-            switch(ansc){
+            mode = animationMode;
+            switch(mode){
                 case PRIDALIN.Animation2D.AnimationMode.EulerAngles:
                     objTransform.eulerAngles = To;
                     break;
@@ -233,8 +233,8 @@ public class TweenController : MonoBehaviour
             ActualFrom.z = myValue.z =  _TheStartPos.z + animationStepXYZ.z * _pridalinAnimationCurve.Curve_Z.Evaluate( TimeStage );
         }else{Debug.Log("Animation Curve : _pridalinAnimationCurve is null at "+objTransform.name);PRIDALIN.Animation2D.DeactivateAndAddToPool(this); return;}
 
-            ansc = animationMode;
-            switch(ansc){
+            mode = animationMode;
+            switch(mode){
           case PRIDALIN.Animation2D.AnimationMode.EulerAngles:
               objTransform.eulerAngles = myValue;
               break;
