@@ -180,11 +180,11 @@ namespace PRIDALIN
         /// </summary>
         private void FindRect()
         {
-            Transform transform = BGRenderer.transform;
-            Vector3 scale = transform.lossyScale;
+            Transform bgTransform = BGRenderer.transform;
+            Vector3 scale = bgTransform.lossyScale;
 
             float orthographicSize = _UICamera.orthographicSize;
-            Vector3 pos = _UICamera.WorldToScreenPoint(transform.position);
+            Vector3 pos = _UICamera.WorldToScreenPoint(bgTransform.position);
 
             ScrollRect = new Rect(0, 0, 0, 0);
             ScrollRect.y = pos.y;
@@ -289,8 +289,7 @@ namespace PRIDALIN
         private void ScrollProcess()
         {
             // A release ends the drag for this frame; no tap is reported from this branch.
-            bool touchUpExist = InputX.GetMouseButtonUp(0);
-            if (touchUpExist)
+            if (InputX.GetMouseButtonUp(0))
             {
                 previousTouchExist = false;
                 return;
@@ -401,8 +400,7 @@ namespace PRIDALIN
             if (InputX.GetMouseButtonDown(0))
             {
                 previousTouchExist = true;
-                Vector2 mousePosition = InputX.mousePosition;
-                lastMousePosition = mousePosition;
+                lastMousePosition = InputX.mousePosition;
                 timeWhenTouchStarted = Time.realtimeSinceStartup;
             }
         }
@@ -420,13 +418,13 @@ namespace PRIDALIN
 
             // Two wide colliders placed either side of the ForeGround, at ±500.5 with width 1000,
             // catch clicks that land outside the view.
-            BoxCollider bCollider = ForeGround.gameObject.AddComponent<BoxCollider>();
-            bCollider.center = new Vector3(500.5f, 0, -0.01f);
-            bCollider.size = new Vector3(1000, 1, 0.01f);
+            BoxCollider rightCollider = ForeGround.gameObject.AddComponent<BoxCollider>();
+            rightCollider.center = new Vector3(500.5f, 0, -0.01f);
+            rightCollider.size = new Vector3(1000, 1, 0.01f);
 
-            BoxCollider bCollider2 = ForeGround.gameObject.AddComponent<BoxCollider>();
-            bCollider2.center = new Vector3(-500.5f, 0, -0.01f);
-            bCollider2.size = new Vector3(1000, 1, 0.01f);
+            BoxCollider leftCollider = ForeGround.gameObject.AddComponent<BoxCollider>();
+            leftCollider.center = new Vector3(-500.5f, 0, -0.01f);
+            leftCollider.size = new Vector3(1000, 1, 0.01f);
         }
 
         public static void CreateScrollView(string key)

@@ -104,13 +104,11 @@ namespace PRIDALIN
         }
         private Vector2 InverseFlerpVector2(Vector2 from, Vector2 to, float time)
         {
-            Vector2 vec2 = new Vector2(InverseFLerp(from.x, to.x, time), InverseFLerp(from.y, to.y, time));
-            return vec2;
+            return new Vector2(InverseFLerp(from.x, to.x, time), InverseFLerp(from.y, to.y, time));
         }
         private Vector2 FlerpVector2(Vector2 from, Vector2 to, Vector2 speed)
         {
-            Vector2 vec2 = new Vector2(FLerp(from.x, to.x, speed.x), FLerp(from.y, to.y, speed.y));
-            return vec2;
+            return new Vector2(FLerp(from.x, to.x, speed.x), FLerp(from.y, to.y, speed.y));
         }
         /// <summary>
         /// The Z speed is dropped by the Vector2 return type; it is not needed because Z is held
@@ -118,18 +116,15 @@ namespace PRIDALIN
         /// </summary>
         private Vector2 InverseFlerpVector3(Vector3 from, Vector3 to, float time)
         {
-            Vector3 vec3 = new Vector3(InverseFLerp(from.x, to.x, time), InverseFLerp(from.y, to.y, time), InverseFLerp(from.z, to.z, time));
-            return vec3;
+            return new Vector3(InverseFLerp(from.x, to.x, time), InverseFLerp(from.y, to.y, time), InverseFLerp(from.z, to.z, time));
         }
         private Vector3 FlerpVector3(Vector3 from, Vector3 to, Vector3 speed)
         {
-            Vector3 vec3 = new Vector3(FLerp(from.x, to.x, speed.x), FLerp(from.y, to.y, speed.y), FLerp(from.z, to.z, speed.z));
-            return vec3;
+            return new Vector3(FLerp(from.x, to.x, speed.x), FLerp(from.y, to.y, speed.y), FLerp(from.z, to.z, speed.z));
         }
         private Vector3 FlerpVector3ZRestricted(Vector3 from, Vector3 to, Vector3 speed)
         {
-            Vector3 vec3 = new Vector3(FLerp(from.x, to.x, speed.x), FLerp(from.y, to.y, speed.y), from.z);
-            return vec3;
+            return new Vector3(FLerp(from.x, to.x, speed.x), FLerp(from.y, to.y, speed.y), from.z);
         }
     }
 	public static class PRIDALINZoomExtended

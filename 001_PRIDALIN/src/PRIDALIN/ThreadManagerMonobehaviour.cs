@@ -54,12 +54,12 @@ namespace PRIDALIN
            // Removing at i without decrementing skips the entry that shifts into slot i; it runs
            // on a later frame instead.
            for(int i=0;i<ListOfDispatchedMethods.Count;i++){
-                    System.Action _late;
+                    System.Action action;
                     lock(ListOfDispatchedMethods){
-                        _late=ListOfDispatchedMethods[i];
+                        action=ListOfDispatchedMethods[i];
                         ListOfDispatchedMethods.RemoveAt(i);
                     }
-                    _late();
+                    action();
             }
         }
 

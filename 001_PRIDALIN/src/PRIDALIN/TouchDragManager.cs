@@ -288,11 +288,11 @@ namespace PRIDALIN
                         if (Physics.Raycast(ray, out raycastHit,1000,layermaskFiltering))
                         {
                             Transform t = raycastHit.transform;
-                            Vector3 offset = raycastHit.point;
-                            offset.z= t.position.z;
+                            Vector3 hitPoint = raycastHit.point;
+                            hitPoint.z= t.position.z;
                             // Keeps the gap between the hit point and the object's pivot so it
                             // does not jump to center on the pointer; z is zeroed.
-                            ExtraOffset = t.position - offset;
+                            ExtraOffset = t.position - hitPoint;
 
 
                             // The ray may hit an unregistered collider first; then nothing is

@@ -141,8 +141,7 @@ namespace PRIDALIN
                     gesture = false;
                     if (Physics.Raycast(assignedCamera.ScreenPointToRay(touch2Position), out hit, 1000))
                     {
-                        Transform t2 = hit.transform;                        
-                            if (t2 == assignedListener)
+                        if (hit.transform == assignedListener)
                             {
                                 gesture = true;
 
@@ -186,9 +185,9 @@ namespace PRIDALIN
 
                     // Change in Manhattan distance between the fingers, in screen fractions;
                     // positive when spreading apart.
-                    float scaleRatio = Vector2SimpleDistance(touch1Position,touch2Position) - Vector2SimpleDistance(previousPos[0], previousPos[1]);
+                    float distanceChange = Vector2SimpleDistance(touch1Position,touch2Position) - Vector2SimpleDistance(previousPos[0], previousPos[1]);
 
-                    Listener.localScale += YNormalizeScale(Listener.localScale) * scaleRatio * ScaleFactor;
+                    Listener.localScale += YNormalizeScale(Listener.localScale) * distanceChange * ScaleFactor;
 
                     Vector2 currentPositionDifference = touch1Position - touch2Position;
                     Vector2 oldPositionDifference = previousPos[0] - previousPos[1];
@@ -226,9 +225,8 @@ namespace PRIDALIN
         /// </summary>
         public static float AngleSigned(Vector3 v1, Vector3 v2)
         {
-            Vector3 v3 = Vector3.forward;
             return Mathf.Atan2(
-                Vector3.Dot(v3, Vector3.Cross(v1, v2)),
+                Vector3.Dot(Vector3.forward, Vector3.Cross(v1, v2)),
                 Vector3.Dot(v1, v2)) * 57.29578f;
         }
 
