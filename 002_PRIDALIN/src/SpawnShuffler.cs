@@ -53,15 +53,15 @@ public class SpawnShuffler : MonoBehaviour {
 	{
 		for(int v = 0; v<SpawnPoints.Length; v++)
 		{
-			Vector3 SpawnTransform = SpawnPoints[v].transform.localPosition;
+			Vector3 SpawnPosition = SpawnPoints[v].transform.localPosition;
 			// Spawn point v and power target v share the same index, so each target lines up with
 			// its spawn point.
-			SpawnTransform.x = PossiblePosition[ UniqueRandomList[ v ] ];
-			SpawnPoints[v].transform.localPosition = SpawnTransform;	
+			SpawnPosition.x = PossiblePosition[ UniqueRandomList[ v ] ];
+			SpawnPoints[v].transform.localPosition = SpawnPosition;	
 			
-			Vector3 PowerTargetTransform = PowerTargets[v].transform.localPosition;
-			PowerTargetTransform.x = PossiblePosition[ UniqueRandomList[ v ] ];
-			PowerTargets[v].transform.localPosition = PowerTargetTransform;
+			Vector3 PowerTargetPosition = PowerTargets[v].transform.localPosition;
+			PowerTargetPosition.x = PossiblePosition[ UniqueRandomList[ v ] ];
+			PowerTargets[v].transform.localPosition = PowerTargetPosition;
 			
 		}
 		
@@ -71,9 +71,9 @@ public class SpawnShuffler : MonoBehaviour {
 			// Only powers resting at local y of 20 are moved.
 			if( PowersOriginal[i].transform.localPosition.y == 20f)
 			{
-				Vector3 targetTransform = PowersOriginal[i].transform.localPosition;
-				targetTransform.x = PossiblePosition[ UniqueRandomList[ i ] ];
-				PowersOriginal[i].transform.localPosition = targetTransform;
+				Vector3 PowerPosition = PowersOriginal[i].transform.localPosition;
+				PowerPosition.x = PossiblePosition[ UniqueRandomList[ i ] ];
+				PowersOriginal[i].transform.localPosition = PowerPosition;
 			}
 		}
 		
@@ -92,11 +92,11 @@ public class SpawnShuffler : MonoBehaviour {
 		
 			for(int j=0; j<UniqueRandomList.Count; j++)
 			{
-				float CheackUnicText = UniqueRandomList[j];
+				float CheckedValue = UniqueRandomList[j];
 				Counter = 0;
 				for(int k=0; k<UniqueRandomList.Count; k++)
 				{
-					if(CheackUnicText == UniqueRandomList[k] )
+					if(CheckedValue == UniqueRandomList[k] )
 					{
 						Counter++;
 						if( Counter > 1 )

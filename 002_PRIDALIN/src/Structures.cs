@@ -46,14 +46,14 @@ public class UpgradeProperty
 	{
 		UpgradeProperty data = new UpgradeProperty();
 		data.Name= (string)lvl1["Name"];
-		List<object> lvl2 = (List<object>)lvl1["price"];
-		data.price = new int[lvl2.Count];
+		List<object> priceList = (List<object>)lvl1["price"];
+		data.price = new int[priceList.Count];
 		for( int i=0; i < data.price.Length; i++)
-			data.price[i]= int.Parse(lvl2[i].ToString());
-		List<object> lvl3 = (List<object>)lvl1["Description"];
-		data.Description = new string[lvl3.Count];
+			data.price[i]= int.Parse(priceList[i].ToString());
+		List<object> descriptionList = (List<object>)lvl1["Description"];
+		data.Description = new string[descriptionList.Count];
 		for( int i=0; i < data.Description.Length; i++)
-			data.Description[i]= (string)lvl3[i];
+			data.Description[i]= (string)descriptionList[i];
 		data.FunctionName = (string)lvl1["FunctionName"];	
 		data.CurrentUpgradNo = int.Parse(lvl1["CurrentUpgradNo"].ToString());
 		

@@ -156,10 +156,10 @@ public class UpgradeInPlayArea : MonoBehaviour
 		if(WeaponUpgradeProperty.NoOfPalletsUpgrade>0)
 		{
 
-			int LM = WeaponUpgradeProperty.NoOfPalletsUpgrade;
-			WC.No_Of_Pellets = LM;
+			int PelletsLevel = WeaponUpgradeProperty.NoOfPalletsUpgrade;
+			WC.No_Of_Pellets = PelletsLevel;
 			// NoOfPalletsArray must hold at least as many objects as the highest level.
-			for(int i=0;i<LM;i++)
+			for(int i=0;i<PelletsLevel;i++)
 			{
 				NoOfPalletsArray[i].SetActive(true);
 			}
@@ -197,14 +197,12 @@ public class UpgradeInPlayArea : MonoBehaviour
 		
 		if(WeaponUpgradeProperty.GrenadeUpgrade>0)
 		{
-			int LUP = WeaponUpgradeProperty.GrenadeUpgrade;
-			Launcher[0].UpgradeLevel=LUP;
+			Launcher[0].UpgradeLevel=WeaponUpgradeProperty.GrenadeUpgrade;
 		}
 		
 		if(WeaponUpgradeProperty.RocketUpgrade>0)
 		{
-			int LUP = WeaponUpgradeProperty.RocketUpgrade;
-			Launcher[1].UpgradeLevel=LUP;
+			Launcher[1].UpgradeLevel=WeaponUpgradeProperty.RocketUpgrade;
 		}
 		
 		

@@ -119,9 +119,9 @@ public class WeaponUpgradeProperty : MonoBehaviour
 			}
 			else
 			{
-				byte[] bytes1 = DefaultValue.Serialized();
+				byte[] bytes = DefaultValue.Serialized();
 				
-				GunDefaultData = System.Convert.ToBase64String (bytes1);
+				GunDefaultData = System.Convert.ToBase64String (bytes);
 				
 				PRIDALIN.PlayerPrefsX.SetString("GunUpgradeData",GunDefaultData) ;
 				
@@ -180,7 +180,7 @@ public class WeaponUpgradeProperty : MonoBehaviour
 		// 1.25 per level and none at zero, so level 2 gives x = 2.5.
 		for (int i=0; i<14;i++)
 		{
-			int updated=gunProp.Upgrade_Prop[i].CurrentUpgradNo;
+			int level=gunProp.Upgrade_Prop[i].CurrentUpgradNo;
 			
 			if(i<8)
 			{
@@ -188,7 +188,7 @@ public class WeaponUpgradeProperty : MonoBehaviour
 				
 				newScale =GPP[i].BarScaler.transform.localScale;
 				
-				newScale.x = updated+ 1;
+				newScale.x = level+ 1;
 				
 				GPP[i].BarScaler.transform.localScale= newScale;
 			}
@@ -199,7 +199,7 @@ public class WeaponUpgradeProperty : MonoBehaviour
 				
 				newScale =GPP[i].BarScaler.transform.localScale;
 				
-				newScale.x = (updated)+(0.25f*updated);
+				newScale.x = (level)+(0.25f*level);
 				
 				GPP[i].BarScaler.transform.localScale= newScale;
 			}
@@ -300,17 +300,17 @@ public class WeaponUpgradeProperty : MonoBehaviour
 
 
 	/// <summary>
-	/// Flag true previews the next level's part, description and price; false clears the texts and
+	/// Show true previews the next level's part, description and price; false clears the texts and
 	/// restores the part to the current level's look, hiding it at level 0.
 	/// </summary>
-	public void ShowNextUpgrade(bool Flag, int PowerIndex)
+	public void ShowNextUpgrade(bool Show, int PowerIndex)
 	{
 
 
 
 		int UpdatedUpgradeLevel = gunProp.Upgrade_Prop[PowerIndex].CurrentUpgradNo;
 		UpgradedValue = UpdatedUpgradeLevel;
-		if(Flag)
+		if(Show)
 		{
 
 			if(UpdatedUpgradeLevel!=0)
@@ -514,7 +514,7 @@ public class WeaponUpgradeProperty : MonoBehaviour
 		for (int i=0; i<words.Length; i++)
 		{
 
-			string n = words[i].Trim();
+			string word = words[i].Trim();
 
 			if(i==0)
 			{
@@ -527,7 +527,7 @@ public class WeaponUpgradeProperty : MonoBehaviour
 
 			 if (i>0)
 			{
-				result = result+ " " +n;
+				result = result+ " " +word;
 				Desc = result;
 
 				DescriptionText.text =Desc;
@@ -541,9 +541,9 @@ public class WeaponUpgradeProperty : MonoBehaviour
 			{
 				
 				// Removes only the word itself; the space before it stays before the newline.
-				result = result.Substring(0,result.Length-n.Length);
+				result = result.Substring(0,result.Length-word.Length);
 				
-				result = result + "\n" + n;
+				result = result + "\n" + word;
 				
 				Desc = result;
 				
