@@ -383,7 +383,7 @@ public class TheHandler : MonoBehaviour
                 throw new EndOfStreamException("Connection closed in the header");
             len += got;
 
-        }while(len!=20);
+        }while(len!=data.Length);
 
         string _data = Encoding.ASCII.GetString(data);
 
@@ -442,7 +442,7 @@ public class TheHandler : MonoBehaviour
                 throw new EndOfStreamException("Connection closed in the header");
             len += got;
 
-        }while(len!=20);
+        }while(len!=data.Length);
 
         string _data = Encoding.ASCII.GetString(data);
 
@@ -491,7 +491,7 @@ public class TheHandler : MonoBehaviour
             len += got;
             progress = 0;
 
-        }while(len!=20);
+        }while(len!=data.Length);
 
         string _data = Encoding.ASCII.GetString(data);
         if(_data.Split(':').Length==1){

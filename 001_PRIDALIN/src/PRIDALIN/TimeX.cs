@@ -21,7 +21,7 @@ namespace PRIDALIN
         }
         static bool istimeInitDone=false;
         public static void NormalizeAllTimeScales(){
-            for(int i=0;i<256;i++){
+            for(int i=0;i<_timeScale.Length;i++){
                 timeScale[i]=1f;
             }
         }
